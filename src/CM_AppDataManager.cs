@@ -168,7 +168,7 @@ public class CM_AppDataManager
 		get 
 		{
 			bool bScreenshotUsed = false;
-			if(CM_Utils.PlatformFamily.FAMILY_JOYSTICK == CM_GameConfig.Instance().PlatformFamily)
+			if(CM_Utils.PlatformFamily.FAMILY_GAMEPAD == CM_GameConfig.Instance().PlatformFamily)
 			{
 				if(PlayerPrefs.HasKey(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_FILE_SCREENSHOTUSED]))
 				{
@@ -187,7 +187,7 @@ public class CM_AppDataManager
 		}
 		set
 		{
-			if(CM_Utils.PlatformFamily.FAMILY_JOYSTICK == CM_GameConfig.Instance().PlatformFamily)
+			if(CM_Utils.PlatformFamily.FAMILY_GAMEPAD == CM_GameConfig.Instance().PlatformFamily)
 			{
 				PlayerPrefs.SetInt(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_FILE_SCREENSHOTUSED], ((true == value) ? 1 : 0));
 			}
@@ -230,7 +230,7 @@ public class CM_AppDataManager
 		get 
 		{ 
 			bool bScreenshotUsed = false;
-			if(CM_Utils.PlatformFamily.FAMILY_JOYSTICK == CM_GameConfig.Instance().PlatformFamily)
+			if(CM_Utils.PlatformFamily.FAMILY_GAMEPAD == CM_GameConfig.Instance().PlatformFamily)
 			{
 				if(m_bScreenshotUsed_loaded)
 				{

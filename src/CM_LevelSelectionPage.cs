@@ -82,7 +82,7 @@ public class CM_LevelSelectionPage : CM_Page
 	public CM_LevelSelectionPage(CM_MessageHandler managerMessageHandler): base (MenuPages.MENUPAGE_LEVELSELECTION, 2, managerMessageHandler)
 	{
 		// devo creare un numero di colonne diverse in base all'orientamento
-		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceType.DEVICE_ORIENTATION_LANDSCAPE)
+		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 		{
 			m_iNumOfCols = 4;
 		}
@@ -95,7 +95,7 @@ public class CM_LevelSelectionPage : CM_Page
 		float fButtonWidth = fMatrixWidth / (float)m_iNumOfCols;
 		// calcolo l'altezza di ogni bottone (ho preso un 90% della larghezza per compensare la leggera schiacciata del bottone in altezza)
 		float fButtonHeight = fButtonWidth * 0.9f;
-		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceType.DEVICE_ORIENTATION_LANDSCAPE)
+		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 		{
 			fButtonHeight = fButtonWidth * 0.75f;
 		}
@@ -103,7 +103,7 @@ public class CM_LevelSelectionPage : CM_Page
 		// ricavo il font della stella totali
 		CM_FontManager.Fonts totalStarCountFontId = CM_FontManager.Fonts.FONT_DEFAULT;
 		// sfrutto la distinzione del testo in portait e landscape
-		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceType.DEVICE_ORIENTATION_LANDSCAPE)
+		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 		{
 			totalStarCountFontId = CM_FontManager.Fonts.FONT_LEVELSPAGE_UNLOCKEDBUTTON_LANDSCAPE; 
 		}
@@ -120,7 +120,7 @@ public class CM_LevelSelectionPage : CM_Page
 		// ricavo il font dei punti
 		CM_FontManager.Fonts totalScoreFontId = CM_FontManager.Fonts.FONT_DEFAULT;
 		// sfrutto la distinzione del testo in portait e landscape
-		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceType.DEVICE_ORIENTATION_LANDSCAPE)
+		if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 		{
 			totalScoreFontId = CM_FontManager.Fonts.FONT_LEVELSPAGE_LOCKEDBUTTON_LANDSCAPE; 
 		}
@@ -457,22 +457,22 @@ public class CM_LevelSelectionPage : CM_Page
 							m_CurrentPagePosInterpolator.SetInterpolationValues(	0.0f,
 																					CM_Utils.ScreenWidth,
 																					Time.time,
-																					Time.time + m_fTransitionTime);
+																					Time.time + m_fTransitionTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno le coordinate della prossima pagina
 							m_NextPagePosInterpolator.SetInterpolationValues(	-CM_Utils.ScreenWidth,
 																				0.0f,
 																				Time.time,
-																				Time.time + m_fTransitionTime);
+																				Time.time + m_fTransitionTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno l'alpha della pagina corrente
 							m_CurrentPageAlphaInterpolator.SetInterpolationValues(	1.0f,
 																					0.0f,
 																					Time.time,
-																					Time.time + m_fAlphaFadeTime);
+																					Time.time + m_fAlphaFadeTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno l'alpha della prossima pagina
 							m_NextPageAlphaInterpolator.SetInterpolationValues(	0.0f,
 																				1.0f,
 																				Time.time,
-																				Time.time + m_fAlphaFadeTime);
+																				Time.time + m_fAlphaFadeTime, CM_IntMethod.Options.OPT_NONE);
 						}
 					break;
 					
@@ -488,22 +488,22 @@ public class CM_LevelSelectionPage : CM_Page
 							m_CurrentPagePosInterpolator.SetInterpolationValues(	0.0f,
 																					-CM_Utils.ScreenWidth,
 																					Time.time,
-																					Time.time + m_fTransitionTime);
+																					Time.time + m_fTransitionTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno le coordinate della prossima pagina
 							m_NextPagePosInterpolator.SetInterpolationValues(	CM_Utils.ScreenWidth,
 																				0.0f,
 																				Time.time,
-																				Time.time + m_fTransitionTime);
+																				Time.time + m_fTransitionTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno l'alpha della pagina corrente
 							m_CurrentPageAlphaInterpolator.SetInterpolationValues(	1.0f,
 																					0.0f,
 																					Time.time,
-																					Time.time + m_fAlphaFadeTime);
+																					Time.time + m_fAlphaFadeTime, CM_IntMethod.Options.OPT_NONE);
 							// aggiorno l'alpha della prossima pagina
 							m_NextPageAlphaInterpolator.SetInterpolationValues(	0.0f,
 																				1.0f,
 																				Time.time,
-																				Time.time + m_fAlphaFadeTime);
+																				Time.time + m_fAlphaFadeTime, CM_IntMethod.Options.OPT_NONE);
 						}
 					break;
 				}

@@ -30,7 +30,7 @@ public class CM_TextureManager
 	{
 		TextureQuality eQuality = TextureQuality.QUALITY_HD;
 		
-		if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientationTypes.DEVICEORIENTATIONTYPE_EXTENDEDIPHONE )
+		if ( CM_Utils.GetAspectRatioSize() == CM_Utils.AspectRatioSize.SIZE_LARGE && CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT )
 		{
 			eQuality = TextureQuality.QUALITY_HD;
 		}

@@ -226,7 +226,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
                 NextState = (int)States.STATE_INTRO;
                 break;
             }
-            case CM_AppDataManager.RestartType.RESTART_FROM_LEVELEDITOR:
+            case CM_AppDataManager.RestartType.RESTART_FROM_REPLAY:
             {
                 NextState = (int)States.STATE_DRAW_LINE;
                 break;
@@ -246,20 +246,20 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
         
         m_mHUDComponentsStatus = new CM_GUIComponent.States[(int)States.STATE_COUNT, 10]
         {
-            /* STATE_INTRO */               {CM_GUIComponent.States.STATE_ACTIVE,           CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE                 },
-            /* STATE_DRAW_LINE */           {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_DISABLED               },
-            /* STATE_PRESS_PLAY */          {CM_GUIComponent.States.STATE_ACTIVE,           CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_DISABLED               },
-            /* STATE_PLAY */                {CM_GUIComponent.States.STATE_ACTIVE,           CM_GUIComponent.States.STATE_DISABLED,              CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE                 },
-            /* STATE_DRAW_STRONG_IMAGE */   {CM_GUIComponent.States.STATE_ACTIVE,           CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_DISABLED               },
-            /* STATE_PRESS_SMELLSHIFT */    {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE                 },
-            /* STATE_DRAW_STRONG_LINE */    {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_DISABLED               },
-            /* STATE_PRESS_STRONG_PLAY */   {CM_GUIComponent.States.STATE_ACTIVE,           CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,             CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE,                CM_GUIComponent.States.STATE_ACTIVE                 },
+            /* STATE_INTRO */               {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON                 },
+            /* STATE_DRAW_LINE */           {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_DISABLED               },
+            /* STATE_PRESS_PLAY */          {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_DISABLED               },
+            /* STATE_PLAY */                {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_DISABLED,              CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON                 },
+            /* STATE_DRAW_STRONG_IMAGE */   {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_DISABLED               },
+            /* STATE_PRESS_SMELLSHIFT */    {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON                 },
+            /* STATE_DRAW_STRONG_LINE */    {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_DISABLED               },
+            /* STATE_PRESS_STRONG_PLAY */   {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON                 },
         };
         
         /* Create path instance for this level */
         
         CM_FeedbackGenerator.FeedbackName rFinger;
-        if(CM_GameConfig.Instance().PlatformFamily == CM_GameConfig.Platform.PLATFORM_IOS_IPAD)
+        if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
         {
             rFinger = CM_FeedbackGenerator.FeedbackName.FEED_PEN;
         }
@@ -605,7 +605,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
                 else if(m_bShowWrongTexture == false)
                 {
                     if (m_rGameLevel.PathManager.SelectedSmellAmount < fRequiredSmell ||
-                        m_rSamplePath.IsPathValid() == CM_SamplePathTutorial.CheckPath.PATH_INVALID)
+                        m_rSamplePath.IsPathValid() == CM_SamplePathTutorial.CheckPath.PATH_NOT_VALID)
                     {
                         /* Right texture */
                         m_bShowRightTexture     = false;
@@ -689,7 +689,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
     {
         if (m_rHintMenu.Enable == false)
         {
-            if (CM_GameConfig.Instance().PlatformFamily == CM_GameConfig.Platform.PLATFORM_IOS_IPAD)
+            if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
             {
                 NextState = (int)States.STATE_DRAW_STRONG_LINE;
             }

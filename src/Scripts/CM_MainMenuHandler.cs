@@ -69,7 +69,7 @@ public class CM_MainMenuHandler : MonoBehaviour
 	{	
 		m_rMyMessageHandler = new CM_MessageHandler();
 		
-		if (CM_GameConfig.Instance().PlatformFamily == CM_GameConfig.Platform.SPEN)
+		if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
 		{
 			CM_TextureManager.Instance.LoadTexture (CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
 		}

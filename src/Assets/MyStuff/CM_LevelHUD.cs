@@ -72,7 +72,7 @@ public class CM_LevelHUD : MonoBehaviour
         get
         {
             // Test if platform is not keyboard type
-            if( CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+            if( CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
             {
                 return m_bSmellShiftPressed;
             }
@@ -280,7 +280,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_pauseButton = new CM_GUIButton( 
                                           (int) NameComponents.NAME_INGAMEMENU, 
                                           CM_GUIButton.Type.TYPE_ONRELEASE, 
-                                          (int) CM_InputManager.ButtonId.BUTTON_HUD_MENU, 
+                                          (int) MessageID.MSGID_HUD_INGAMEMENU, 
                                           CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, 
                                           CM_GUILayouts.GUIComponentNames.NAME_HUD_PAUSE, 
                                           CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_INGAMEMENU, 
@@ -288,13 +288,13 @@ public class CM_LevelHUD : MonoBehaviour
                                           CM_InputManager.GPButtonName.GB_PAUSE 
                                         );
         
-        if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+        if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
         {
             //Create snapshot button (always appear independently of HUD visibility), PC only
             m_snapshotButton = new CM_GUIButton(
                                                   (int) NameComponents.NAME_SNAPSHOT,
                                                   CM_GUIButton.Type.TYPE_ONRELEASE,
-                                                  (int) CM_InputManager.ButtonId.BUTTON_SNAPSHOT,
+                                                  (int) MessageID.MSGID_HUD_SNAPSHOT,
                                                   CM_Utils.SFXId.SFX_HUD_SCREENSHOT,
                                                   CM_GUILayouts.GUIComponentNames.NAME_HUD_SNAPSHOT,
                                                   CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_INGAMEMENU,
@@ -341,7 +341,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_vHUDComponents.Add( new CM_GUIButton(
                                                           (int) NameComponents.NAME_PLAY,
                                                           CM_GUIButton.Type.TYPE_ONRELEASE,
-                                                          (int) CM_InputManager.ButtonId.BUTTON_HUD_PLAY,
+                                                          (int) MessageID.MSGID_HUD_PLAY,
                                                           CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED,
                                                           CM_GUILayouts.GUIComponentNames.NAME_HUD_PLAY,
                                                           CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_PLAY,
@@ -354,7 +354,7 @@ public class CM_LevelHUD : MonoBehaviour
        CM_GUILayouts.GUIComponentNames eSmellBarName = CM_GUILayouts.GUIComponentNames.NAME_NONE;
        
        // PC platform
-       if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+       if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
        {
            eSmellBarName = CM_GUILayouts.GUIComponentNames.NAME_HUD_SMELLBAR_BACKGROUND_SPEN;
        }
@@ -386,7 +386,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_vHUDComponents.Add( new CM_GUIButton(
                                              (int) NameComponents.NAME_STOP,
                                              CM_GUIButton.Type.TYPE_ONRELEASE,
-                                             (int) CM_InputManager.ButtonId.BUTTON_HUD_STOP,
+                                             (int) MessageID.MSGID_HUD_STOP,
                                              CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED,
                                              CM_GUILayouts.GUIComponentNames.NAME_HUD_STOP,
                                              CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_STOP,
@@ -403,7 +403,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_vHUDComponents.Add( new CM_GUIButton(
                                              (int) NameComponents.NAME_CAMERA,
                                              CM_GUIButton.Type.TYPE_ONRELEASE,
-                                             (int) CM_InputManager.ButtonId.BUTTON_HUD_CAMERA,
+                                             (int) MessageID.MSGID_HUD_CAMERA,
                                              CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED,
                                              CM_GUILayouts.GUIComponentNames.NAME_HUD_CAMERA,
                                              CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_CAMERA,
@@ -415,7 +415,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_vHUDComponents.Add( new CM_GUIButton(
                                              (int) NameComponents.NAME_FASTFORWARD,
                                              CM_GUIButton.Type.TYPE_ONPRESSANDHOLD,
-                                             (int) CM_InputManager.ButtonId.BUTTON_HUD_FASTFORWARD,
+                                             (int) MessageID.MSGID_HUD_FASTFORWARD,
                                              CM_Utils.SFXId.SFX_NONE,
                                              CM_GUILayouts.GUIComponentNames.NAME_HUD_FASTFORWARD,
                                              CM_GUILayouts.GUITriggerNames.TRIGGER_HUD_FASTFORWARD,
@@ -424,11 +424,11 @@ public class CM_LevelHUD : MonoBehaviour
                                            ) );
 
         // SmellShift button, non-keyboard platforms
-        if( CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+        if( CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
         { 
             m_vHUDComponents.Add( new CM_GUISmellShift( 
                                                         (int) NameComponents.NAME_SMELLSHIFT, 
-                                                        (int) CM_InputManager.ButtonId.BUTTON_HUD_TRACE,
+                                                        (int) MessageID.MSGID_HUD_SMELLSHIFT,
                                                         CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, 
                                                         m_rGameLevel.PathManager 
                                                       ) );
@@ -471,7 +471,7 @@ public class CM_LevelHUD : MonoBehaviour
                                          );
         }
         
-        if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+        if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
         {
             m_snapshotButton.CurrentState = GetComponentState( NameComponents.NAME_SNAPSHOT );
             m_snapshotButton.UpdateValue();
@@ -489,7 +489,7 @@ public class CM_LevelHUD : MonoBehaviour
         // If it's not the end of the game, draw the HUD
         bool bEndGame = true;
         
-        if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_WIN )
+        if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_ENDLEVELCUT )
         {
             bEndGame = false;
         }
@@ -498,13 +498,12 @@ public class CM_LevelHUD : MonoBehaviour
         {
             m_rBottomHUDbackgroundTexture.UpdateAndDrawWithCustomCoords( m_bottomHUDBGOutputRect, new Rect( 0.0f, 0.0f, 1.0f, 1.0f ), false );
            
-            if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_IDLE )
+            if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_IDLE )
             {
                 m_rIdleComponentsbackgroundTexture.UpdateAndDraw( m_vIdleComponentsBackgroundPos, false );
             }
        
-            if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_RUN || 
-                m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_TRACE )
+            if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_PLAY )
             {    
                 m_rTimerBackgroundTexture.UpdateAndDraw( m_vTimerBackgroundPos, false, false );
                 
@@ -535,7 +534,7 @@ public class CM_LevelHUD : MonoBehaviour
                 
                 // Process current level label
                 if( guiComponent.Name == (int) NameComponents.NAME_CURRENTLEVELLABEL && 
-                    m_rGameLevel.CurrentState != (int) CM_Level.State.STATE_MAIN_MENU && 
+                    m_rGameLevel.CurrentState != (int) CM_Level.States.STATE_NONE && 
                     !m_rGameLevel.Pause && 
                     !((CM_GUICurrentLevelLabel) guiComponent).IsInterpolatorAlreadySet )
                 {
@@ -579,7 +578,7 @@ public class CM_LevelHUD : MonoBehaviour
             }
            
             // Draw feedback banner
-            if( m_rGameLevel.ShouldWaitScreenshot && CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+            if( m_rGameLevel.ShouldWaitScreenshot && CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
             {
                 m_rBannerTexture.UpdateAndDrawWithCustomCoords( m_bottomHUDBGOutputRect, new Rect( 0.0f, 0.0f, 1.0f, 1.0f ), false );
             }
@@ -592,7 +591,7 @@ public class CM_LevelHUD : MonoBehaviour
                                         );
             
             // Draw flash texture
-            if( m_rGameLevel.ShouldShowFlashFeedback && CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_KEYBOARD )
+            if( m_rGameLevel.ShouldShowFlashFeedback && CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD )
             {
                 GUI.color = new Color( m_rGameLevel.FlashFeedbackColor, m_rGameLevel.FlashFeedbackColor, m_rGameLevel.FlashFeedbackColor );
                 m_rFlashTexture.UpdateAndDrawWithCustomCoords( rFlashOutput, new Rect( 0.0f, 0.0f, 1.0f, 1.0f ), false );
@@ -634,7 +633,7 @@ public class CM_LevelHUD : MonoBehaviour
                 // Pause and Snapshot button
                 case NameComponents.NAME_INGAMEMENU:
                 case NameComponents.NAME_SNAPSHOT:
-                    if( m_rGameLevel.CurrentState != (int) CM_Level.State.STATE_MAIN_MENU && !m_rGameLevel.Pause )
+                    if( m_rGameLevel.CurrentState != (int) CM_Level.States.STATE_NONE && !m_rGameLevel.Pause )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }
@@ -646,7 +645,7 @@ public class CM_LevelHUD : MonoBehaviour
                     
                 // Current level label
                 case NameComponents.NAME_CURRENTLEVELLABEL:
-                    if( m_rGameLevel.CurrentState != (int) CM_Level.State.STATE_MAIN_MENU && !m_rGameLevel.Pause )
+                    if( m_rGameLevel.CurrentState != (int) CM_Level.States.STATE_NONE && !m_rGameLevel.Pause )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }
@@ -658,7 +657,7 @@ public class CM_LevelHUD : MonoBehaviour
 
                 // Play button
                 case NameComponents.NAME_PLAY:
-                    if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_IDLE  )
+                    if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_IDLE  )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }
@@ -670,7 +669,7 @@ public class CM_LevelHUD : MonoBehaviour
 
                 // SmellShift button
                 case NameComponents.NAME_SMELLSHIFT:
-                    if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_IDLE )
+                    if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_IDLE )
                     {
                         // Available during idle if first touch has been detected
                         if( m_rGameLevel.CanTrace )
@@ -690,7 +689,7 @@ public class CM_LevelHUD : MonoBehaviour
 
                 // SmellBar
                 case NameComponents.NAME_SMELLBAR:
-                    if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_IDLE  )
+                    if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_IDLE  )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }
@@ -702,8 +701,7 @@ public class CM_LevelHUD : MonoBehaviour
 
                 // Stop button
                 case NameComponents.NAME_STOP:
-                    if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_RUN ||
-                        m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_TRACE )
+                    if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_PLAY )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }
@@ -716,8 +714,7 @@ public class CM_LevelHUD : MonoBehaviour
                 // Camera and FastForward buttons        
                 case NameComponents.NAME_CAMERA:
                 case NameComponents.NAME_FASTFORWARD:
-                    if( m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_RUN ||
-                        m_rGameLevel.CurrentState == (int) CM_Level.State.STATE_TRACE )
+                    if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_PLAY )
                     {
                         eState = CM_GUIComponent.States.STATE_ON;
                     }

@@ -78,7 +78,7 @@ public class CM_PauseMenu : MonoBehaviour
 
 		// Create help screen
 		string strSuffix = String.Empty;
-		if(CM_Utils.PlatformFamily.FAMILY_HANDHELD_WITH_PEN != CM_GameConfig.Instance().PlatformFamily)
+		if(CM_Utils.PlatformFamily.FAMILY_SPEN != CM_GameConfig.Instance().PlatformFamily)
 		{
 			strSuffix = CM_Utils.m_sdictTextureNames[CM_Utils.TextureId.TEXTUREID_SUFFIX_TOUCH];
 		}
@@ -249,7 +249,7 @@ public class CM_PauseMenu : MonoBehaviour
 	
 	public void OnGUI()
 	{
-		GUI.depth = (int)CM_Utils.GUIDepth.USERINTERFACE;
+		GUI.depth = (int)CM_Utils.GUIDepth.GUI_PAUSE;
 
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.8f);
 		m_rDimBackgroundTexture.UpdateAndDrawWithCustomCoords(m_rectFullscreen, new Rect(0, 0, 1, 1), false, true);

@@ -529,7 +529,7 @@ public class CM_Rodent:CM_LevelObject
 						m_rSmellPointToReach = m_rSmellPointToReach.Prev;
 					
 					//Se il punto e' disponibile e raggiungibile lo imposta come nuovo obiettivo
-					if (m_rSmellPointToReach.CurrentState == CM_SmellPoint.States.STATE_AVAILABLE &&
+					if (m_rSmellPointToReach.CurrentState == CM_SmellPoint.States.STATE_REACHABLE &&
 						CheckFreePath(prevSP.AdjustedPoint,
 									  m_rSmellPointToReach.AdjustedPoint,
                                       CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_OBSTACLE]) &&
@@ -656,7 +656,7 @@ public class CM_Rodent:CM_LevelObject
 	{
 		if (m_rSmellPointToReach != null)
         {
-			if (m_rSmellPointToReach.CurrentState == CM_SmellPoint.States.STATE_AVAILABLE &&
+			if (m_rSmellPointToReach.CurrentState == CM_SmellPoint.States.STATE_REACHABLE &&
                 CheckFreePath(m_rSmellPointToReach.AdjustedPoint, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_OBSTACLE]) &&
                 CheckFreePath(m_rSmellPointToReach.AdjustedPoint, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_DOOR]))
             {
@@ -885,22 +885,22 @@ public class CM_Rodent:CM_LevelObject
 			{
 				if (!bIsArunning)
 				{
-					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_MOVE_NORMAL_SPEED;
+					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_WALK_NORMAL;
 				}
 				else
 				{
-					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_MOVE_HIGH_SPEED;
+					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_RUN_NORMAL;
 				}
 			}
 			else
 			{
 				if (!bIsArunning)
 				{
-					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_IDLE_NEAR_FREAKING;
+					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_WALK_SCARED;
 				}
 				else
 				{
-					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_RUN_NEAR_FREAKING;
+					eMotionSetLabel = CM_Utils.MotionSetId.MSID_MOUSE_RUN_SCARED;
 				}
 			}
 		}
@@ -912,29 +912,29 @@ public class CM_Rodent:CM_LevelObject
     			{
     				if (!bIsArunning)
     				{
-    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_WANDER;
+    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_WALK_NORMAL;
     				}
     				else
     				{
-    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_MOVE_HIGH_SPEED;
+    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_RUN_NORMAL;
     				}
     			}
     			else
     			{
     				if (!bIsArunning)
     				{
-    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_WANDER_NEAR_FREAKING;
+    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_WALK_SCARED;
     				}
     				else
     				{
-    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_RUN_NEAR_FREAKING;
+    					eMotionSetLabel = CM_Utils.MotionSetId.MSID_RAT_RUN_SCARED;
     				}				
     			}
             }
 			else
 			{
 				eMotionSetLabel = (!bIsAFrightened) ? CM_Utils.MotionSetId.MSID_RAT_IDLE :
-                                                      CM_Utils.MotionSetId.MSID_RAT_WANDER_NEAR_FREAKING;
+                                                      CM_Utils.MotionSetId.MSID_RAT_WALK_SCARED;
 			}
 		}
 		

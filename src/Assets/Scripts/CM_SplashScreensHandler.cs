@@ -16,7 +16,7 @@ public class CM_SplashScreensHandler : MonoBehaviour
 	public void Awake()
 	{
 		// Load specific textures
-		if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_HANDHELD_WITH_PEN)
+		if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
 		{
 			CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
 		}
@@ -92,7 +92,7 @@ public class CM_SplashScreensHandler : MonoBehaviour
 	
 	public void OnGUI()
 	{
-		GUI.depth = (int) CM_Utils.GUIDepth.UI_SPLASH_SCREEN;
+		GUI.depth = (int) CM_Utils.GUIDepth.GUI_MAINMENUPAGE;
 		
 		if(m_rFirstSplash != null)
 		{

@@ -130,7 +130,7 @@ public class CM_FontManager
 			float fDiff = 0;
 		
 			// Prendo la differenza in base allo screen orientation
-			if (CM_Utils.DeviceOrientationType == CM_prj.DEVICE_ORIENTATION_TYPE.DOT_PORTRAIT)
+			if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
 			{
 				fDiff = Mathf.Abs((float)CM_Utils.ScreenHeight - info.Value.y);
 			}else{

@@ -1676,6 +1676,22 @@ public class CM_Utils
 			vCurrentMaxPoint.z = vPoint.z;
 		}
 	}
+
+	/// <summary>
+	/// Compute the min and max points of the AABB holding all the given points.
+	/// </summary>
+	public static void ComputeAABB(ref List<Vector3> vPoints, ref Vector3 vMinPoint, ref Vector3 vMaxPoint)
+	{
+		if(vPoints.Count > 0)
+		{
+			vMinPoint = vPoints[0];
+			vMaxPoint = vPoints[0];
+		}
+		foreach(Vector3 vPoint in vPoints)
+		{
+			UpdateAABB(vPoint, ref vMinPoint, ref vMaxPoint);
+		}
+	}
 	
 	/// <summary>
 	/// Intersect two 2D-lines starting from two start points and a direction for each.

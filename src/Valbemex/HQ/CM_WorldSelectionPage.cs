@@ -53,7 +53,7 @@ public class CM_WorldButton
 		m_vButtonPos	= vPosition;
 		
         CM_FontManager.Fonts eLockedButtonFont = CM_FontManager.Fonts.FONT_DEFAULT;
-        if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICEORIENTATION_LANDSCAPE )
+        if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE )
         {
             eLockedButtonFont = CM_FontManager.Fonts.FONT_WORLDSPAGE_LOCKEDBUTTON_LANDSCAPE;
         }
@@ -227,7 +227,7 @@ public class CM_WorldSelectionPage : CM_Page
 		
         // attenzione: lo script e' agganciato ad un prefab, e quindi i font li devo ottenere da file
         CM_FontManager.Fonts eStarCountFontFamily = CM_FontManager.Fonts.FONT_DEFAULT;
-        if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICEORIENTATION_LANDSCAPE )
+        if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE )
         {
             eStarCountFontFamily = CM_FontManager.Fonts.FONT_LEVELSPAGE_UNLOCKEDBUTTON_LANDSCAPE;
         }

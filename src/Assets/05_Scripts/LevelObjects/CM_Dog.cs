@@ -43,8 +43,8 @@ public class CM_Dog : CM_LevelObject
 		m_rDogObject = CM_Utils.FindInChildren(gameObject, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_DOG_OBJ]);
 		
 		m_rWeightedTarget = new CM_WeightedTarget(m_rGameLevel.CameraManager, this, m_rGameLevel.FeedbackGenerator);
-		m_rWeightedTarget.AddState((int)CM_WeightedTarget.States.STATE_IDLE, 0.0f, 0.0f, 0.0f);
-		m_rWeightedTarget.AddState((int)CM_WeightedTarget.States.STATE_BARK, 0.5f, 2.0f, 1.0f);
+		m_rWeightedTarget.AddState((int)States.STATE_IDLE, 0.0f, 0.0f, 0.0f);
+		m_rWeightedTarget.AddState((int)States.STATE_BARK, 0.5f, 2.0f, 1.0f);
 		
 		m_iLayerMask = CM_Utils.GetLayerMaskFromLayerName(CM_Utils.HitLayer.LAYER_OBSTACLE) | CM_Utils.GetLayerMaskFromLayerName(CM_Utils.HitLayer.LAYER_AGENT);
 	}
@@ -76,7 +76,7 @@ public class CM_Dog : CM_LevelObject
 	
 		
 		CurrentState = (int)States.STATE_IDLE;
-		m_rWeightedTarget.CurrentState = (int)CM_WeightedTarget.States.STATE_IDLE;
+		m_rWeightedTarget.CurrentState = (int)States.STATE_IDLE;
 	}
 	
 	
@@ -101,7 +101,7 @@ public class CM_Dog : CM_LevelObject
 		m_eLastMotionSet = CM_Utils.MotionSetId.MSID_DOG_IDLE;
 		m_rDogObject.animation.CrossFade(CM_Utils.m_sdictMotionSetNames[m_eLastMotionSet], CM_Utils.m_fAnimationBlendingTime);
 		
-		m_rWeightedTarget.CurrentState = (int)CM_WeightedTarget.States.STATE_IDLE;
+		m_rWeightedTarget.CurrentState = (int)States.STATE_IDLE;
 	}
 	
 	private void UpdateAlertState()
@@ -118,7 +118,7 @@ public class CM_Dog : CM_LevelObject
 		m_rDogObject.animation.CrossFade(CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_DOG_ALERT], CM_Utils.m_fAnimationBlendingTime_Zero);
 		m_rDogObject.animation.CrossFadeQueued(CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_DOG_BARK], CM_Utils.m_fAnimationBlendingTime);
 		
-		m_rWeightedTarget.CurrentState = (int)CM_WeightedTarget.States.STATE_BARK;
+		m_rWeightedTarget.CurrentState = (int)States.STATE_BARK;
 	}
 	
 	private void UpdateBarkState()

@@ -600,7 +600,7 @@ public class CM_GUILayouts
     {
         get
         {
-            return CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft ? 
+            return CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE ? 
                        m_vBottomHUDRefSize_Landscape : m_vBottomHUDRefSize_Portrait;
         }
     }
@@ -612,7 +612,7 @@ public class CM_GUILayouts
     {
         Vector2 vPosition = Vector2.zero;
         Dictionary<GUIComponentNames, Vector2> aDictionnary = null;
-        if (CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft)
+        if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
         {
             aDictionnary = m_vGUIPositions_Landscape;
         }
@@ -626,7 +626,7 @@ public class CM_GUILayouts
             AlignmentType eAlignment = AlignmentType.ALIGN_CENTER_CENTER;
 
             //Central aligned elements in landscape
-            if (CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft)
+            if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
             {
                 //Manage alignment top screen
                 switch (eGUIComponentName)
@@ -827,7 +827,7 @@ public class CM_GUILayouts
     {
         Rect vTriggerRect = new Rect(0f, 0f, 0f, 0f);
         Dictionary<GUITriggerNames, Vector2> aDictionnary = null;
-        if (CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft)
+        if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
         {
             aDictionnary = m_vGUITriggersSize_Landscape;
         }
@@ -855,7 +855,7 @@ public class CM_GUILayouts
     {
         Rect vLabelRect = new Rect(0f, 0f, 0f, 0f);
         Dictionary<GUILabelNames, Rect> aDictionnary = null;
-        if (CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft)
+        if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
         {
             aDictionnary = m_vGUILabelsRect_Landscape;
         }
@@ -888,7 +888,7 @@ public class CM_GUILayouts
                 case CM_GUILayouts.GUILabelNames.LABEL_HUD_TIMER_CURRENTTIME:
                 case CM_GUILayouts.GUILabelNames.LABEL_HUD_TIMER_CURRENTTIME_SHADOW:
                 case CM_GUILayouts.GUILabelNames.LABEL_HUD_TIMER_BESTTIME:
-                    if (CM_Utils.DeviceOrientationType == DeviceOrientation.LandscapeLeft)
+                    if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
                     {
                         vLabelRect.x = 0.5f * CM_Utils.ScreenWidth + ((vLabelRect.x * (CM_Utils.ScreenWidth / CM_Utils.RefScreenSize.x)) - vLabelRect.width * 0.5f);
                         vLabelRect.y = 0.5f * CM_Utils.ScreenHeight + ((vLabelRect.y * CM_Utils.ScaleFactor) - vLabelRect.height * 0.5f);

@@ -102,7 +102,7 @@ public class CM_PluginsManager : MonoBehaviour
 			m_vPlugins.Add(gameObject.AddComponent<CM_GameCirclePlugin>());
 		}
 		
-		if(CM_GameConfig.Instance().PlatformFamily == GamePlatform.PLATFORM_FAMILY_ANDROID)
+		if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
 		{
 			if(Debug.isDebugBuild)
 			{

@@ -121,7 +121,7 @@ public class CM_SceneManager : MonoBehaviour
 			CM_InputManager.DisableMultiTouch();
 			CM_InputManager.InitializeGamepadPointer(new Vector3(CM_Utils.ScreenWidth * 0.5f, CM_Utils.ScreenHeight * 0.5f));
 			
-			if(CM_GameConfig.Instance().PlatformFamily == GamePlatform.PLATFORM_FAMILY_ANDROID)
+			if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
 			{
 				CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
 				CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGBA_SPEN);
@@ -206,7 +206,7 @@ public class CM_SceneManager : MonoBehaviour
 			// Ripristino dello sleep del dispositivo
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			
-			if (CM_GameConfig.Instance().PlatformFamily == GamePlatform.PLATFORM_FAMILY_ANDROID)
+			if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
 			{
 				CM_TextureManager.Instance.UnloadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
 				CM_TextureManager.Instance.UnloadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGBA_SPEN);

@@ -206,9 +206,9 @@ public class CM_BaseLevelTutorial
     {
 		m_rOrdinaryUndoHint.OnGUI();
 
-        if (m_rGameLevel.CurrentState == CM_Level.State.STATE_TRACE_PATH || m_rGameLevel.CurrentState == CM_Level.State.STATE_DRAW_LINE)
+        if (m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE)
         {
-            if (CanShowPlayBlink() && m_rGameLevel.CurrentState == CM_Level.State.STATE_TRACE_PATH)
+            if (CanShowPlayBlink() && m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE)
             {
                 Vector3 v3MouseCell = Vector3.zero;
 
@@ -266,9 +266,9 @@ public class CM_BaseLevelTutorial
             }
 
             // Point up hint
-            if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_POINT_AND_CLICK && !ScreeenshotUsed)
+            if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD && !ScreeenshotUsed)
             {
-                if (m_rGameLevel.CurrentState == CM_Level.State.STATE_DRAW_LINE && !m_rPointUpTexture.IsPlaying)
+                if (m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE && !m_rPointUpTexture.IsPlaying)
                 {
                     m_rPointUpTexture.Play();
 
@@ -309,7 +309,7 @@ public class CM_BaseLevelTutorial
 
             // Zoom in hint
             if (m_eTutorialName == TutorialName.TUTORIAL_BASE && Time.time >= m_fStartTime && CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_TOUCH &&
-                m_rGameLevel.CurrentState == CM_Level.State.STATE_TRACE_PATH && !ZoomUsed && m_rBlinkInterpolator != null)
+                m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE && !ZoomUsed && m_rBlinkInterpolator != null)
             {
                 if (!m_bZoomInHintStarted)
                 {

@@ -33,7 +33,7 @@ public class CM_HintMenu
                                  CM_Utils.ScreenWidth, CM_Utils.LandscapeHeight );
 
     String sSuffix = string.Empty;
-    if (CM_GameConfig.Instance().PlatformFamily != CM_GameConfig.PlatformFamilyType.PLATFORMFAMILYTYPE_PC)
+    if (CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD)
     {
       sSuffix = CM_Utils.m_sdictTextureNames[CM_Utils.TextureId.TEXTUREID_SUFFIX_TOUCH];
     }

@@ -80,7 +80,7 @@ public class CM_LevelButton
     CM_FontManager.Fonts eUnlockedFont = CM_FontManager.Fonts.FONT_DEFAULT;
     CM_FontManager.Fonts eLockedFont = CM_FontManager.Fonts.FONT_DEFAULT;
 
-    if ( CM_Utils.DeviceOrientationType == CM_Utils.DEVICE_ORIENTATION_TYPE.DEVICE_ORIENTATION_LANDSCAPE )
+    if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE )
     {
       eUnlockedFont = CM_FontManager.Fonts.FONT_LEVELSPAGE_UNLOCKEDBUTTON_LANDSCAPE;
       eLockedFont = CM_FontManager.Fonts.FONT_LEVELSPAGE_LOCKEDBUTTON_LANDSCAPE;
@@ -107,7 +107,7 @@ public class CM_LevelButton
     m_lockedFontShadowRectLabel = new Rect( vPos.x + m_vLockedFontShadowOffset.x, vPos.y + m_vLockedFontShadowOffset.y, m_button.ButtonSize.x, m_button.ButtonSize.y );
 
 
-    m_button.CurrentState = m_isUnlocked ? CM_GUIButton.States.ENABLE : CM_GUIButton.States.DISABLE;
+    m_button.CurrentState = m_isUnlocked ? CM_GUIButton.States.STATE_ON : CM_GUIButton.States.STATE_DISABLED;
   }
 
   public CM_GUIButton.Values CurrentValue

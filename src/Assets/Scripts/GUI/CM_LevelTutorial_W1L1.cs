@@ -182,7 +182,7 @@ public class CM_LevelTutorial_W1L1 : CM_BaseLevelTutorial
         };
         
         CM_FeedbackGenerator.FeedbackName eFeedback = CM_FeedbackGenerator.FeedbackName.FEED_PEN;
-        if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_POINT_AND_CLICK)
+        if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD)
         {
             eFeedback = CM_FeedbackGenerator.FeedbackName.FEED_PEN;
         }
@@ -384,7 +384,7 @@ public class CM_LevelTutorial_W1L1 : CM_BaseLevelTutorial
                 }
                 else if (!m_bShowWrongTexture)
                 {   
-                    if (m_rGameLevel.PathManager.SelectedSmellAmount < fRequiredSmell || m_rSamplePathTutorial.IsPathValid() == CM_SamplePathTutorial.CheckPath.PATH_INVALID)
+                    if (m_rGameLevel.PathManager.SelectedSmellAmount < fRequiredSmell || m_rSamplePathTutorial.IsPathValid() == CM_SamplePathTutorial.CheckPath.PATH_NOT_VALID)
                     {
                         // Show the wrong visual feedback
                         m_bShowRightTexture = false;

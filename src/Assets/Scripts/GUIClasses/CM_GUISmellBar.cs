@@ -72,7 +72,7 @@ public class CM_GUISmellBar : CM_GUIComponent
         
       m_rCurrentBarForegroundTexture = null;
 
-      if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE)
+      if(CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD)
       {
          m_rBarBackgroundTexture = new CM_GUITexture(CM_Utils.m_sdictTextureNames[CM_Utils.TextureId.TEXTUREID_HUD_SMELLBAR_BACKGROUND]);
          m_rBarForegroundWeakTexture = new CM_GUITexture(CM_Utils.m_sdictTextureNames[CM_Utils.TextureId.TEXTUREID_HUD_SMELLBAR_FOREGROUND_WEAK]);
@@ -101,7 +101,7 @@ public class CM_GUISmellBar : CM_GUIComponent
       float fThirdStarYPosition = 0.0f;
       float fStarX = 0.0f;
 
-      if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+      if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
       {
          fFirstStarYPosition = m_rectBarForeground.yMax - (m_rectBarForeground.height * m_fFirstStarSmellAmount) - CM_Utils.ScreenHeight * 0.5f;
          fSecondStarYPosition = m_rectBarForeground.yMax - (m_rectBarForeground.height * m_fSecondStarSmellAmount) - CM_Utils.ScreenHeight * 0.5f;
@@ -135,7 +135,7 @@ public class CM_GUISmellBar : CM_GUIComponent
       {
          Vector3 vPosition = Vector3.zero;
          
-         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
          {
             vPosition.x = m_rectBarForeground.x;
             vPosition.y = m_rectBarForeground.y + m_rectBarForeground.height * (1.0f - m_rPathManager.NormalizedActualSmellAmount);
@@ -155,7 +155,7 @@ public class CM_GUISmellBar : CM_GUIComponent
       { 
          Vector3 vPosition = Vector3.zero;
          
-         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
          {
             vPosition.x = m_rectBarForeground.x;
             vPosition.y = m_rectBarForeground.y + m_rectBarForeground.height * (1.0f - m_rPathManager.NormalizedSelectedSmellAmount);
@@ -175,7 +175,7 @@ public class CM_GUISmellBar : CM_GUIComponent
       { 
          Vector3 vPosition = Vector3.zero;
          
-         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
          {
             vPosition.x = m_rectBarForeground.x;
             vPosition.y = m_rectBarForeground.y;
@@ -198,7 +198,7 @@ public class CM_GUISmellBar : CM_GUIComponent
    {
       CM_PathManager.TouchMode eTouchMode = m_rPathManager.TouchState;
      
-      if(CurrentState == CM_GUIComponent.States.STATE_ACTIVE)
+      if(CurrentState == CM_GUIComponent.States.STATE_ON)
       {
          //Choose bar image
          if(m_rPathManager.BoldLine)
@@ -256,7 +256,7 @@ public class CM_GUISmellBar : CM_GUIComponent
             bCurrentThirdStar != bOldThirdStar)
          {
             eSFXId = (m_rPathManager.NormalizedSelectedSmellAmount < m_fOldNormalizedSelectedSmellAmount)
-               ? CM_Utils.SFXId.SFX_HUD_STAR_OFF : CM_Utils.SFXId.SFX_HUD_STAR_ON;
+               ? CM_Utils.SFXId.SFX_HUD_SMELLBAR_STAR_GO_OFF : CM_Utils.SFXId.SFX_HUD_SMELLBAR_STAR_GO_ON;
             CM_AudioManager.Instance.PlaySoundAtPoint( eSFXId, Vector2.zero);
          }
          
@@ -267,10 +267,10 @@ public class CM_GUISmellBar : CM_GUIComponent
          }
          //Bar Logic
          float fTouchAreaPercentage = 1.2f; // Establishes that an X percentage of the bar height will be detecting touches 
-         float fTouchMarginScaleFactor = (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE)
+         float fTouchMarginScaleFactor = (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD)
             ? fTouchAreaPercentage : 1.0f;
          
-         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+         if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
          {
             m_rectTouchArea.width = m_rectBarForeground.width * fTouchAreaPercentage;
             m_rectTouchArea.height = (ActualSmellMarkerPosition.y - TotalSmellMarkerPosition.y) * fTouchMarginScaleFactor;
@@ -305,7 +305,7 @@ public class CM_GUISmellBar : CM_GUIComponent
                   
                   if(CM_SceneData.m_WorldsLevelsData[CM_AppDataManager.Instance().CurrentWorld][CM_AppDataManager.Instance().CurrentLevel].m_eTutorialName == TutorialName.TUTORIAL_UNDO)
                   {
-                     if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+                     if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
                      {
                         rTouchArea.width = m_rectTouchArea.width;
                         rTouchArea.height = m_fTouchRange * CM_Utils.ScaleFactor;
@@ -334,7 +334,7 @@ public class CM_GUISmellBar : CM_GUIComponent
                      float fMaxCoord = 0.0f;
                      float fNewCoord = 0.0f;
                   
-                     if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+                     if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
                      {
                         fOldCoord = m_rectBarForeground.y + m_rectBarForeground.height * m_rPathManager.NormalizedActualSmellAmount;
                         fMaxCoord = m_rectBarForeground.yMax;
@@ -381,7 +381,7 @@ public class CM_GUISmellBar : CM_GUIComponent
          {
             GUI.color = new Color(1.0f, 1.0f, 1.0f, m_rDrawAlphaInterpolator.CurrentValue);
             
-            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
             {
                m_rBarDrawTexture.UpdateAndDrawSmellbar( new Rect(m_rectBarForeground.x, m_rectBarForeground.y + ((1.0f - m_fDrawNormalizedSmellAmount) * m_rBarDrawTexture.ScaledTextureSize.y), 
                                                         m_rectBarForeground.width, m_rectBarForeground.height), new Rect(0.0f, 0.0f, 1.0f, m_fDrawNormalizedSmellAmount), false, true);   
@@ -398,7 +398,7 @@ public class CM_GUISmellBar : CM_GUIComponent
          {
             GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.8f);
             
-            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
             {
                m_rCurrentBarForegroundTexture.UpdateAndDrawSmellbar( new Rect(m_rectBarForeground.x, m_rectBarForeground.y + ((1.0f - m_rPathManager.NormalizedSelectedSmellAmount) * m_rCurrentBarForegroundTexture.ScaledTextureSize.y), 
                m_rectBarForeground.width, m_rectBarForeground.height), new Rect(0.0f, 0.0f, 1.0f, m_rPathManager.NormalizedSelectedSmellAmount), false, true);   
@@ -413,7 +413,7 @@ public class CM_GUISmellBar : CM_GUIComponent
          
          if(m_rPathManager.NormalizedActualSmellAmount > 0.0f)
          {
-            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+            if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
             {
                m_rCurrentBarForegroundTexture.UpdateAndDrawSmellbar( new Rect(m_rectBarForeground.x, m_rectBarForeground.y + ((1.0f - m_rPathManager.NormalizedActualSmellAmount) * m_rCurrentBarForegroundTexture.ScaledTextureSize.y), 
                m_rectBarForeground.width, m_rectBarForeground.height), new Rect(0.0f, 0.0f, 1.0f, m_rPathManager.NormalizedActualSmellAmount), false, true);   

@@ -142,7 +142,7 @@ public class CM_Level : CM_LevelObject {
 		CM_AppDataManager.Instance().LoadAchievementsData();
 		CM_AppDataManager.Instance().SetCurrentLevelPlayed();
 
-        if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_PENBASED){
+        if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN){
             CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
             CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGBA_SPEN);
         }
@@ -226,7 +226,7 @@ public class CM_Level : CM_LevelObject {
         }
 
 		if( CM_FlurryPlugin.Instance() != null ){
-            if (CM_AppDataManager.Instance().RestartLevel == CM_AppDataManager.RestartType.RESTART_NONE || CM_AppDataManager.Instance().RestartLevel == CM_AppDataManager.RestartType.RESTART_ONLY_CAMERAS ) {
+            if (CM_AppDataManager.Instance().RestartLevel == CM_AppDataManager.RestartType.RESTART_NONE) {
 			    m_rMessageHandler.SendMessage(CM_FlurryPlugin.Instance().MessageHandler, new CM_BaseMessage(MessageID.MSGID_FLURRY_START_LEVEL_SESSION, m_rMessageHandler) );
             }
 		}
@@ -362,7 +362,7 @@ public class CM_Level : CM_LevelObject {
 														 break;
 				case CM_Rodent.RodentType.RODTYPE_MOUSE: if ( rRodent.FinalReason == CM_Rodent.FinalStateReason.REASON_CHEESE ) {
 															m_eEndType = EndType.END_MOUSE_WON;
-														 }else if ( rRodent.FinalReason == CM_Rodent.FinalStateReason.REASON_CAT ) {
+														 }else if ( rRodent.FinalReason == CM_Rodent.FinalStateReason.REASON_CAT_BRAWL ) {
 															m_eEndType = EndType.END_MOUSE_VS_CAT;
 														 }else if ( rRodent.FinalReason == CM_Rodent.FinalStateReason.REASON_RAT_BRAWL ) {
 															m_eEndType = EndType.END_MOUSE_VS_RAT;
@@ -510,7 +510,7 @@ public class CM_Level : CM_LevelObject {
 		}else if ( MessageHandler.ReceivedMessageWithID(MessageID.MSGID_HUD_INGAMEMENU) != null ){
 			m_rGamePauseGUI.enabled = true;
 		}else if ( MessageHandler.ReceivedMessageWithID(MessageID.MSGID_HUD_SNAPSHOT) != null ){
-			if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_PENBASED ){
+			if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN ){
 				m_iFramesToWaitScreenshots = m_iStartFrame;
                 CM_AppDataManager.Instance().ScreeenshotUsed = true;
             }

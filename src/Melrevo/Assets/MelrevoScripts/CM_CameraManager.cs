@@ -117,7 +117,7 @@ public partial class CM_CameraManager : CM_LevelObject
 			rTallScreenCamera.SetActive(false);
 			rWideScreenCamera.SetActive(false);
 
-			if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.LANDSCAPE ) {
+			if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE ) {
 				rActiveCamera = rWideScreenCamera;
 			}
 			else {

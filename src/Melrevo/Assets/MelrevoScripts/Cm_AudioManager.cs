@@ -297,7 +297,7 @@ public class CM_AudioManager
 		AudioEnabled = bAudioEnabled;
 						
 		// Inizializzo i dati.
-		for (CM_Utils.SFXId eSFXId = CM_Utils.SFXId.SFX_LEVEL_BEGIN; eSFXId < CM_Utils.SFXId.SFX_LEVEL_END;
+		for (CM_Utils.SFXId eSFXId = CM_Utils.SFXId.SFX_LEVEL_BEGIN; eSFXId < CM_Utils.SFXId.SOUNDID_COUNT;
 				eSFXId = (CM_Utils.SFXId) eSFXId + 1) {
 				
 				

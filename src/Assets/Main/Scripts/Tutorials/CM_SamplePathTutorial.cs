@@ -447,7 +447,7 @@ public class CM_SamplePathTutorial
                         }
 
                         Vector3 vPlanePosition = Vector3.zero;
-                        if (CM_Utils.DeviceOrientationType == ScreenOrientation.Unknown)
+                        if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
                         {
                             vPlanePosition.x = -(m_rPenFeedback.PlaneLocalScale.z * 0.5f);
                             vPlanePosition.y = -(m_rPenFeedback.PlaneLocalScale.x * 0.5f);

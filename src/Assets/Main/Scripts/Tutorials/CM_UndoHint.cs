@@ -29,7 +29,7 @@ public class CM_UndoHint
         m_bIsVisible = true;
         Vector3 vNewPosition = Vector3.zero;
         Vector3 vOldPosition = Vector3.zero;
-        if (CM_Utils.DeviceOrientationType == ScreenOrientation.Unknown)
+        if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
         {
             vNewPosition.x = m_rGameLevel.LevelHUD.SelectedSmellMarkerPosition.x - CM_Utils.ScreenWidth * 0.5f + m_rHintTexture.ScaledTextureSize.x;
             vNewPosition.y = m_rGameLevel.LevelHUD.SelectedSmellMarkerPosition.y - CM_Utils.ScreenHeight * 0.5f - m_rHintTexture.ScaledTextureSize.y * 0.3f;

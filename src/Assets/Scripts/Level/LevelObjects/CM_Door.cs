@@ -98,7 +98,7 @@ public class CM_Door: CM_LevelObject
 	
 	private void UpdateIdleState()
 	{
-		if(m_rGameLevel.CurrentState == (int)CM_WorldGame.States.STATE_PLAYING)
+		if(m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_PLAY)
 		{
 			CurrentState = (int)m_eInitState;
 		}
@@ -162,7 +162,7 @@ public class CM_Door: CM_LevelObject
 			MessageHandler.SendMessage(null, new CM_BaseMessage(MessageID.MSGID_ACHIEV_DOOR_OPENED, MessageHandler));
 		}
 		
-		if(m_rGameLevel.CurrentState == (int)CM_WorldGame.States.STATE_LOSING)
+		if(m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE)
 		{
 			CurrentState = (int)States.STATE_IDLE;
 		}
@@ -189,7 +189,7 @@ public class CM_Door: CM_LevelObject
 			this.CurrentState = (int)States.STATE_CLOSE;
 		}
 		
-		if(m_rGameLevel.CurrentState == (int)CM_WorldGame.States.STATE_LOSING)
+		if(m_rGameLevel.CurrentState == (int)CM_Level.States.STATE_IDLE)
 		{
 			CurrentState = (int)States.STATE_IDLE;
 		}

@@ -37,7 +37,7 @@ public class CM_BaseCamera
 
 		switch( CM_Utils.DeviceOrientationType )
 		{
-		case CM_Utils.OrientationType.ORIENTATION_LANDSCAPE:
+		case CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE:
 			{				
 				float fScreenOffset = CM_GUILayouts.BottomHUDRefSize.x / CM_Utils.RefScreenSize.x;
 

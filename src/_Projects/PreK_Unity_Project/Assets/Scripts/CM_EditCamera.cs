@@ -45,7 +45,7 @@ public class CM_EditCamera : CM_BaseCamera
 		
 		switch( CM_Utils.DeviceOrientationType )
 		{
-		case CM_Utils.OrientationType.ORIENTATION_LANDSCAPE:
+		case CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE:
 			{
 				m_fEditSize = m_rGameLevel.WorldDescriptor.ColumnsCount;
 			}
@@ -275,7 +275,7 @@ public class CM_EditCamera : CM_BaseCamera
 			
 			m_rCamera.transform.position = vStartPosition;
 
-			if(CM_Utils.DeviceOrientationType == CM_Utils.OrientationType.ORIENTATION_LANDSCAPE)
+			if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 			{
 				CM_Utils.SwapXY(ref vBottomLeft);
 				CM_Utils.SwapXY(ref vBottomRight);
@@ -320,7 +320,7 @@ public class CM_EditCamera : CM_BaseCamera
 				}
 			}
 			
-			if(CM_Utils.DeviceOrientationType == CM_Utils.OrientationType.ORIENTATION_LANDSCAPE)
+			if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_LANDSCAPE)
 			{
 				CM_Utils.SwapXY(ref vBasePosition);
 			}

@@ -374,7 +374,7 @@ public class CM_PathManager : CM_LevelObject
             bool bJustStartTracing = false;
                         
             // Check DRAWING
-            if(m_bConnected == true || (m_bTraceLine == false && (CM_GameConfig.Instance().PlatformFamily != CM_GameConfig.PlatformFamilyType.PLATFORM_PC || m_bWantUseBold == false) && 
+            if(m_bConnected == true || (m_bTraceLine == false && (CM_GameConfig.Instance().PlatformFamily != CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD || m_bWantUseBold == false) && 
                (CM_SceneData.m_WorldsLevelsData[CM_AppDataManager.Instance().CurrentWorld][CM_AppDataManager.Instance().CurrentLevel].m_eTutorialName != TutorialName.TUTORIAL_TRACE || m_bWantUseBold == false) && 
                CM_Utils.PointsAreClose(rConnectionPoint.Point, m_vLastTouchPosition, m_fConnectionDistance) == true))
             {
@@ -1137,7 +1137,7 @@ public class CM_PathManager : CM_LevelObject
                         {
                             vTouchPoint = rajPointers[i].m_vPosition;
                             vDrawingPoint = vFakePoint;
-                            bWantUseBold = rajPointers[i].m_eSource == CM_InputManager.PointerSources.POINTER_SOURCE_TOUCHSCREEN || m_rGameLevel.LevelHUD.SmellShiftPressed == true;
+                            bWantUseBold = rajPointers[i].m_eSource == CM_PointerInfo.PointerSource.SOURCE_FINGER || m_rGameLevel.LevelHUD.SmellShiftPressed == true;
                             bIsDrawing = true;
                         }
                     }

@@ -123,7 +123,7 @@ public class CM_GameScoreGUI : MonoBehaviour
 	public void Awake()
 	{
 		m_rMessageHandler = new CM_MessageHandler();
-		if (CM_GameConfig.Instance().PlatformFamily == PlatformFamily.OUYA)
+		if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_GAMEPAD)
 		{
 			CM_TextureManager.Instance.LoadTexture(CM_Utils.TextureId.TEXTUREID_MEGATEXTURE_HUD_RGB_SPEN);
 		}
@@ -435,7 +435,7 @@ public class CM_GameScoreGUI : MonoBehaviour
 		m_rImprovedResult_right.SetActive(true);
 		m_rImprovedResult_left.SetActive(true);
 		m_rBackground.SetActive(true);
-		if (m_rStrip != null && CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.DEVICE_ORIENTATION_PORTRAIT)
+		if (m_rStrip != null && CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
 		{
 			m_rStrip.SetActive(false);
 		}

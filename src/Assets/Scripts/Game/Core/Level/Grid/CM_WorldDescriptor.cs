@@ -39,10 +39,10 @@ public class CM_WorldDescriptor : CM_LevelObject
     public Vector3  PortraitTopRightCorner    { get { return FromGridToWorldPosition(new Vector3(m_iColumnsCount * m_vCellSize.x, 0, 0));                  } }
     public Vector3  PortraitBottomLeftCorner  { get { return FromGridToWorldPosition(new Vector3(0, -(m_iRowsCount * m_vCellSize.y), 0));                  } }
     public Vector3  PortraitBottomRightCorner { get { return FromGridToWorldPosition(new Vector3(m_iColumnsCount * m_vCellSize.x, -(m_iRowsCount * m_vCellSize.y), 0)); } }
-    public Vector3  TopLeftCorner     { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientationTypes.TYPE_PORTRAIT) ? PortraitTopRightCorner    : PortraitTopLeftCorner);    } }
-    public Vector3  TopRightCorner    { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientationTypes.TYPE_PORTRAIT) ? PortraitBottomRightCorner : PortraitTopRightCorner);    } }
-    public Vector3  BottomLeftCorner  { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientationTypes.TYPE_PORTRAIT) ? PortraitTopLeftCorner    : PortraitBottomLeftCorner); } }
-    public Vector3  BottomRightCorner { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientationTypes.TYPE_PORTRAIT) ? PortraitBottomLeftCorner : PortraitBottomRightCorner);  } }
+    public Vector3  TopLeftCorner     { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT) ? PortraitTopRightCorner    : PortraitTopLeftCorner);    } }
+    public Vector3  TopRightCorner    { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT) ? PortraitBottomRightCorner : PortraitTopRightCorner);    } }
+    public Vector3  BottomLeftCorner  { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT) ? PortraitTopLeftCorner    : PortraitBottomLeftCorner); } }
+    public Vector3  BottomRightCorner { get { return ((CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT) ? PortraitBottomLeftCorner : PortraitBottomRightCorner);  } }
     public Vector3  Center { get { return FromGridToWorldPosition(new Vector3(m_iColumnsCount * m_vCellSize.x * 0.5f, -(m_iRowsCount * m_vCellSize.y) * 0.5f, 0)); } }
 
     public List<CM_WorldTile.ExportData> CopyWorldTiles

@@ -1,0 +1,118 @@
+// Stand-in for UnityEngine.YieldInstruction and its kinds (WaitForSeconds, WaitForFixedUpdate, WaitForEndOfFrame,
+// Coroutine, AsyncOperation). A Coroutine steps its IEnumerator when what it waits for is over; EngineLoop drives it.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float m_fSeconds;
+
+		public WaitForSeconds(float seconds) { m_fSeconds = seconds; }
+	}
+
+	public sealed class WaitForFixedUpdate : YieldInstruction
+	{
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
+	public sealed class AsyncOperation : YieldInstruction
+	{
+		internal bool m_bStarted;
+
+		public bool isDone { get; internal set; }
+		public float progress { get; internal set; }
+		public bool allowSceneActivation { get; set; } = true;
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour m_rOwner;
+		internal readonly IEnumerator m_rRoutine;
+		internal string m_strMethod;
+		internal bool m_bDone;
+		internal object m_rWait;
+		internal double m_dResumeAt;
+		internal int m_iYieldFrame;
+		internal Coroutine m_rWaiter;
+
+		internal Coroutine(MonoBehaviour rOwner, IEnumerator rRoutine, string strMethod)
+		{
+			m_rOwner = rOwner;
+			m_rRoutine = rRoutine;
+			m_strMethod = strMethod;
+		}
+
+		// True when the coroutine may go on in the per-frame coroutine pass.
+		internal bool Ready
+		{
+			get
+			{
+				if (m_bDone || m_iYieldFrame >= Time.frameCount || m_rWait is WaitForFixedUpdate || m_rWait is WaitForEndOfFrame)
+					return false;
+				if (m_rWait is WaitForSeconds)
+					return Time.s_dTime + 1e-5 >= m_dResumeAt;
+				if (m_rWait is Coroutine)
+					return ((Coroutine)m_rWait).m_bDone;
+				if (m_rWait is AsyncOperation)
+					return ((AsyncOperation)m_rWait).isDone;
+				return true;
+			}
+		}
+
+		internal void Resume()
+		{
+			while (!m_bDone)
+			{
+				if (!m_rOwner)
+				{
+					Finish();
+					return;
+				}
+				bool bMore;
+				try
+				{
+					bMore = m_rRoutine.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					bMore = false;
+				}
+				if (!bMore)
+				{
+					Finish();
+					return;
+				}
+				m_rWait = m_rRoutine.Current;
+				m_iYieldFrame = Time.frameCount;
+				if (m_rWait is WaitForSeconds)
+					m_dResumeAt = Time.Now + ((WaitForSeconds)m_rWait).m_fSeconds;
+				else if (m_rWait is IEnumerator)
+					m_rWait = m_rOwner.StartCoroutine((IEnumerator)m_rWait);
+				Coroutine rChild = m_rWait as Coroutine;
+				if (rChild == null || !rChild.m_bDone)
+				{
+					if (rChild != null)
+						rChild.m_rWaiter = this;
+					return;
+				}
+			}
+		}
+
+		void Finish()
+		{
+			m_bDone = true;
+			if (m_rWaiter != null && !m_rWaiter.m_bDone)
+				m_rWaiter.Resume();
+		}
+	}
+}

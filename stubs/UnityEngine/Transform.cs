@@ -1,0 +1,137 @@
+// Stand-in for UnityEngine.Transform: local position/rotation/scale in a parent/child hierarchy; world values are
+// composed through the parents (point = parent(rotation * (scale * p) + position)).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Transform : Component, IEnumerable
+	{
+		internal Vector3 m_vLocalPosition = Vector3.zero;
+		internal Quaternion m_qLocalRotation = Quaternion.identity;
+		internal Vector3 m_vLocalScale = Vector3.one;
+		internal Transform m_rParent;
+		internal readonly List<Transform> m_vChildren = new List<Transform>();
+
+		internal Transform() { }
+
+		public Vector3 localPosition { get { return m_vLocalPosition; } set { m_vLocalPosition = value; } }
+		public Quaternion localRotation { get { return m_qLocalRotation; } set { m_qLocalRotation = value; } }
+		public Vector3 localScale { get { return m_vLocalScale; } set { m_vLocalScale = value; } }
+
+		public Vector3 position
+		{
+			get { return (object)m_rParent == null ? m_vLocalPosition : m_rParent.TransformPoint(m_vLocalPosition); }
+			set { m_vLocalPosition = (object)m_rParent == null ? value : m_rParent.InverseTransformPoint(value); }
+		}
+
+		public Quaternion rotation
+		{
+			get { return (object)m_rParent == null ? m_qLocalRotation : m_rParent.rotation * m_qLocalRotation; }
+			set { m_qLocalRotation = (object)m_rParent == null ? value : Quaternion.Inverse(m_rParent.rotation) * value; }
+		}
+
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
+
+		public Vector3 lossyScale { get { return (object)m_rParent == null ? m_vLocalScale : Vector3.Scale(m_rParent.lossyScale, m_vLocalScale); } }
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Matrix4x4 localToWorldMatrix
+		{
+			get
+			{
+				Matrix4x4 m = Matrix4x4.TRS(m_vLocalPosition, m_qLocalRotation, m_vLocalScale);
+				return (object)m_rParent == null ? m : m_rParent.localToWorldMatrix * m;
+			}
+		}
+
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+		// Unity 4: setting the parent keeps the world pose.
+		public Transform parent
+		{
+			get { return m_rParent; }
+			set
+			{
+				if ((object)value == (object)m_rParent)
+					return;
+				Vector3 vPos = position, vScale = lossyScale;
+				Quaternion qRot = rotation;
+				bool bWasActive = gameObject.activeInHierarchy;
+				if ((object)m_rParent != null)
+					m_rParent.m_vChildren.Remove(this);
+				m_rParent = value;
+				if ((object)value != null)
+					value.m_vChildren.Add(this);
+				position = vPos;
+				rotation = qRot;
+				m_vLocalScale = (object)value == null ? vScale : Divide(vScale, value.lossyScale);
+				EngineLoop.ActiveChanged(gameObject, bWasActive);
+			}
+		}
+
+		public Transform root { get { return (object)m_rParent == null ? this : m_rParent.root; } }
+		public int childCount { get { return m_vChildren.Count; } }
+		public Transform GetChild(int index) { return m_vChildren[index]; }
+
+		public IEnumerator GetEnumerator() { return m_vChildren.ToArray().GetEnumerator(); }
+
+		// Child by name, or by path "a/b"; inactive children included.
+		public Transform Find(string name)
+		{
+			Transform t = this;
+			foreach (string strPart in name.Split('/'))
+			{
+				Transform rNext = null;
+				foreach (Transform c in t.m_vChildren)
+					if (c.name == strPart)
+					{
+						rNext = c;
+						break;
+					}
+				if ((object)rNext == null)
+					return null;
+				t = rNext;
+			}
+			return t;
+		}
+
+		public Vector3 TransformPoint(Vector3 position)
+		{
+			Vector3 p = m_qLocalRotation * Vector3.Scale(m_vLocalScale, position) + m_vLocalPosition;
+			return (object)m_rParent == null ? p : m_rParent.TransformPoint(p);
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 position)
+		{
+			Vector3 p = (object)m_rParent == null ? position : m_rParent.InverseTransformPoint(position);
+			return Divide(Quaternion.Inverse(m_qLocalRotation) * (p - m_vLocalPosition), m_vLocalScale);
+		}
+
+		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
+
+		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+
+		public void Rotate(Vector3 eulerAngles) { m_qLocalRotation = m_qLocalRotation * Quaternion.Euler(eulerAngles); }
+		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
+		public void Rotate(Vector3 axis, float angle) { m_qLocalRotation = m_qLocalRotation * Quaternion.AngleAxis(angle, axis); }
+
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 vDir = worldPosition - position;
+			if (vDir.sqrMagnitude > 0f)
+				rotation = Quaternion.LookRotation(vDir, worldUp);
+		}
+
+		static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
+	}
+}
