@@ -5,7 +5,7 @@ public static class Scenes
 {
 	public static bool Build(string strSceneName)
 	{
-		return MenuScenes.Build(strSceneName) /*LVL*/;
+		return MenuScenes.Build(strSceneName) || LevelScene.Build(strSceneName);
 	}
 
 	// An object that Find cannot see and that the engine does not wake: the parent of prefab templates.
