@@ -8,7 +8,7 @@ public static class GamePlayer
 {
 	public const int SCREEN_WIDTH = 800;
 	public const int SCREEN_HEIGHT = 1280;
-	public const string USAGE = "commands: click X Y | drag X1 Y1 X2 Y2 [STEPS] | key NAME | pad AXIS | wait SECONDS | screen | pause | resume | quit";
+	public const string USAGE = "commands: click X Y | drag X1 Y1 X2 Y2 [STEPS [KEY]] | key NAME | pad AXIS | wait SECONDS | screen | pause | resume | quit";
 
 	public static bool Running
 	{
@@ -45,7 +45,7 @@ public static class GamePlayer
 				Click(Number(vWords, 1), Number(vWords, 2));
 				return true;
 			case "drag":
-				Drag(Number(vWords, 1), Number(vWords, 2), Number(vWords, 3), Number(vWords, 4), vWords.Length > 5 ? (int)Number(vWords, 5) : 20);
+				Drag(Number(vWords, 1), Number(vWords, 2), Number(vWords, 3), Number(vWords, 4), vWords.Length > 5 ? (int)Number(vWords, 5) : 20, vWords.Length > 6 ? (KeyCode)Enum.Parse(typeof(KeyCode), vWords[6], true) : KeyCode.None);
 				return true;
 			case "key":
 				Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), vWords[1], true));
@@ -110,13 +110,15 @@ public static class GamePlayer
 		Frames(2);
 	}
 
-	// Pointer down at the first point, moved in iSteps frames to the second, then up.
-	public static void Drag(float fX1, float fY1, float fX2, float fY2, int iSteps)
+	// Pointer down at the first point, moved in iSteps frames to the second, then up; eKey (if not None) is held
+	// from the press to the release (for example LeftShift, the bold modifier).
+	public static void Drag(float fX1, float fY1, float fX2, float fY2, int iSteps, KeyCode eKey = KeyCode.None)
 	{
 		Input.SetMousePosition(new Vector3(fX1, fY1, 0.0f));
 		Input.SetMouseButton(0, false);
 		Frames(1);
 		Input.SetMouseButton(0, true);
+		Input.SetKey(eKey, eKey != KeyCode.None);
 		Frames(1);
 		for(int i = 1; i <= iSteps; ++i)
 		{
@@ -125,6 +127,7 @@ public static class GamePlayer
 			Frames(1);
 		}
 		Input.SetMouseButton(0, false);
+		Input.SetKey(eKey, false);
 		Frames(2);
 	}
 

@@ -22,7 +22,8 @@ using UnityEngine;
 // bottoni, aspirapolveri, ratti give two; muri/muro/maze give the walls), so the straight trail from the cheese
 // along row 1 to the mouse wins every level: each button sits before the door of its channel (door #1 red, #2 blue;
 // a door with no button before it starts open), the cats sit two rows off the trail (alert, no attack), the dog
-// faces cat #1 along row 3, the rats idle off the trail, the fans (green, or red when there is no door) blow along
+// faces cat #1 along row 3, the rats idle off the trail (with "wandering" they walk east along row 5 and turn north
+// at the edge, toward the cheese), the fans (green, or red when there is no door) blow along
 // rows 0 and 4. A trail through row 2 brings a cat down on the mouse; one into a rat's cell sets the rat after the
 // cheese; one through a fan's row is cut when the fan runs; one across a wall is refused at Play. The mouse sits in
 // cell (1,1), the goal of the sample trail of CM_LevelTutorial_W1L1, so that tutorial accepts the straight trail.
@@ -113,6 +114,7 @@ public static class LevelScene
 		int iFans = Count(vWords, "aspirapolvere", "aspirapolveri");
 		int iRats = Count(vWords, "ratto", "ratti");
 		bool bWalls = Array.Exists(vWords, s => s == "muri" || s == "muro" || s == "maze");
+		CM_Utils.DirectionLabels eRatWander = Array.IndexOf(vWords, "wandering") >= 0 ? CM_Utils.DirectionLabels.DIR_WEST : CM_Utils.DirectionLabels.DIR_NONE;
 
 		// Prefab templates: under an inactive root, so neither Find nor the wake-up sees them.
 		GameObject rPrefabs = Scenes.PrefabRoot("LevelPrefabs").gameObject;
@@ -165,7 +167,7 @@ public static class LevelScene
 		Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_MOUSE], MouseCell, CM_Rodent.RodentType.RODTYPE_MOUSE);
 		for(int i = 0; i < iRats; ++i)
 		{
-			Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RAT] + (i + 1), RatCells[i], CM_Rodent.RodentType.RODTYPE_RAT);
+			Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RAT] + (i + 1), RatCells[i], CM_Rodent.RodentType.RODTYPE_RAT, eRatWander);
 		}
 		for(int i = 0; i < iCats; ++i)
 		{
@@ -273,7 +275,7 @@ public static class LevelScene
 		Particles(rFan, "particles_wind");
 	}
 
-	static void Rodent(GameObject rParent, string strName, Vector2 vCell, CM_Rodent.RodentType eType)
+	static void Rodent(GameObject rParent, string strName, Vector2 vCell, CM_Rodent.RodentType eType, CM_Utils.DirectionLabels eWander = CM_Utils.DirectionLabels.DIR_NONE)
 	{
 		bool bMouse = eType == CM_Rodent.RodentType.RODTYPE_MOUSE;
 		GameObject rRodent = Node(rParent, strName, vCell, 0f);
@@ -283,7 +285,7 @@ public static class LevelScene
 		rScript.m_fSpeedIncreaseRate = 0.5f;
 		rScript.m_fBodyRotationTime = 0.25f;
 		rScript.m_fHeadRotationTime = 0.25f;
-		rScript.m_eWishedWanderDirection = CM_Utils.DirectionLabels.DIR_NONE;
+		rScript.m_eWishedWanderDirection = eWander;
 		GameObject rModel = Model(rRodent, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RODENT_OBJ]);
 		Children(rModel, bMouse ? "exp_joint3" : "exp_joint1", bMouse ? "exp_joint16" : "exp_joint11");
 		Particles(rRodent, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RODENT_OBJ_BRAWL]);

@@ -367,10 +367,11 @@ namespace UnityEngine
 			}
 		}
 
+		// A behaviour enabled during a pass (by another one's call) gets the message from the next pass on.
 		static void CallAll(string strMessage)
 		{
-			foreach (MonoBehaviour mb in s_vScripts.ToArray())
-				if (mb.m_bStarted && mb.m_bRunning)
+			foreach (MonoBehaviour mb in s_vScripts.FindAll(mb => mb.m_bStarted && mb.m_bRunning))
+				if (mb.m_bRunning)
 					Send(mb, strMessage, null);
 		}
 

@@ -47,7 +47,7 @@ namespace UnityEngine
 	{
 		static Vector3 s_vMousePosition;
 		static readonly bool[] s_abMouseFed = new bool[3], s_abMouse = new bool[3], s_abMousePrev = new bool[3];
-		static readonly HashSet<KeyCode> s_setPressed = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> s_setPressed = new HashSet<KeyCode>(), s_setHeld = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_setKeys = new HashSet<KeyCode>(), s_setKeysPrev = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> s_dictAxes = new Dictionary<string, float>();
 		static readonly Touch[] s_aNoTouches = new Touch[0];
@@ -86,6 +86,15 @@ namespace UnityEngine
 		// Down (and held) in the next frame, up in the frame after.
 		public static void PressKey(KeyCode key) { s_setPressed.Add(key); }
 
+		// Held from the next frame on until set up again.
+		public static void SetKey(KeyCode key, bool down)
+		{
+			if (down)
+				s_setHeld.Add(key);
+			else
+				s_setHeld.Remove(key);
+		}
+
 		// Kept until set again.
 		public static void SetAxis(string axisName, float value) { s_dictAxes[axisName] = value; }
 
@@ -95,6 +104,7 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++)
 				s_abMouseFed[i] = s_abMouse[i] = s_abMousePrev[i] = false;
 			s_setPressed.Clear();
+			s_setHeld.Clear();
 			s_setKeys.Clear();
 			s_setKeysPrev.Clear();
 			s_dictAxes.Clear();
@@ -109,6 +119,7 @@ namespace UnityEngine
 			s_setKeys = setOld;
 			s_setKeys.Clear();
 			s_setKeys.UnionWith(s_setPressed);
+			s_setKeys.UnionWith(s_setHeld);
 			s_setPressed.Clear();
 			for (int i = 0; i < 3; i++)
 			{

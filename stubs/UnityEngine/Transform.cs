@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Transform: local position/rotation/scale in a parent/child hierarchy; world values are
-// composed through the parents (point = parent(rotation * (scale * p) + position)).
+// composed through the parents (point = parent(rotation * (scale * p) + position)); rotations are kept normalized.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal Transform() { }
 
 		public Vector3 localPosition { get { return m_vLocalPosition; } set { m_vLocalPosition = value; } }
-		public Quaternion localRotation { get { return m_qLocalRotation; } set { m_qLocalRotation = value; } }
+		public Quaternion localRotation { get { return m_qLocalRotation; } set { m_qLocalRotation = Quaternion.Normalized(value); } }
 		public Vector3 localScale { get { return m_vLocalScale; } set { m_vLocalScale = value; } }
 
 		public Vector3 position
@@ -28,7 +28,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return (object)m_rParent == null ? m_qLocalRotation : m_rParent.rotation * m_qLocalRotation; }
-			set { m_qLocalRotation = (object)m_rParent == null ? value : Quaternion.Inverse(m_rParent.rotation) * value; }
+			set { m_qLocalRotation = Quaternion.Normalized((object)m_rParent == null ? value : Quaternion.Inverse(m_rParent.rotation) * value); }
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }

@@ -390,7 +390,7 @@ public class CM_InputManager
 				{
 					vPointers[0].m_iFingerIndex = 0;
 					vPointers[0].m_vPosition = Input.mousePosition;
-					vPointers[0].m_eSource = CM_PointerInfo.PointerSource.SOURCE_STYLUS;
+					vPointers[0].m_eSource = (Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)) ? CM_PointerInfo.PointerSource.SOURCE_FINGER : CM_PointerInfo.PointerSource.SOURCE_STYLUS;
 					break;
 				}
 				

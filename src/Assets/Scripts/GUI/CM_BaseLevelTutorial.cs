@@ -343,7 +343,7 @@ public class CM_BaseLevelTutorial
 
     public CM_GUIComponent.States GetGUIComponentState(CM_LevelHUD.NameComponents eComponent)
     {
-        CM_GUIComponent.States eState = CM_GUIComponent.States.STATE_ON;
+        CM_GUIComponent.States eState = CM_GUIComponent.States.STATE_NONE;
         if (m_iCurrentState >= 0 && m_iCurrentState < m_mHUDComponentsStatus.GetLength(0) &&
             (int)eComponent >= 0 && (int)eComponent < m_mHUDComponentsStatus.GetLength(1))
         {

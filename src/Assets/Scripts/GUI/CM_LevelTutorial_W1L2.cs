@@ -83,7 +83,7 @@ public class CM_LevelTutorial_W1L2 : CM_BaseLevelTutorial
 	private void UpdateDrawLineState()
 	{
 		// A path has been drawn and the pointer released: time to show how to take it back
-		if (m_rGameLevel.PathManager.TouchState == CM_PathManager.TouchMode.MODE_NONE &&
+		if (m_rGameLevel.PathManager.TouchState == CM_PathManager.TouchMode.MODE_NOTOUCH &&
 			m_rGameLevel.PathManager.NormalizedSelectedSmellAmount < 1.0f)
 		{
 			NextState = (int)States.STATE_UNDO;
@@ -104,7 +104,7 @@ public class CM_LevelTutorial_W1L2 : CM_BaseLevelTutorial
 		{
 			NextState = (int)States.STATE_DONE;
 		}
-		else if (m_eOldTouchMode != CM_PathManager.TouchMode.MODE_NONE && m_rGameLevel.PathManager.TouchState == CM_PathManager.TouchMode.MODE_NONE)
+		else if (m_eOldTouchMode != CM_PathManager.TouchMode.MODE_NOTOUCH && m_rGameLevel.PathManager.TouchState == CM_PathManager.TouchMode.MODE_NOTOUCH)
 		{
 			// The path changed: slide from the new end
 			m_rUndoHint.Initialize();

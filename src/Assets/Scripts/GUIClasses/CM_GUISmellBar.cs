@@ -336,8 +336,8 @@ public class CM_GUISmellBar : CM_GUIComponent
                   
                      if(CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
                      {
-                        fOldCoord = m_rectBarForeground.y + m_rectBarForeground.height * m_rPathManager.NormalizedActualSmellAmount;
-                        fMaxCoord = m_rectBarForeground.yMax;
+                        fOldCoord = CM_Utils.ScreenHeight - ActualSmellMarkerPosition.y;
+                        fMaxCoord = CM_Utils.ScreenHeight - TotalSmellMarkerPosition.y;
                         fNewCoord = CM_InputManager.PointerPosition.y;
                      }
                      else

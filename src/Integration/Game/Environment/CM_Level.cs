@@ -595,7 +595,7 @@ public class CM_Level : CM_LevelObject {
 
         if( iSelectedWorld < 0 || iSelectedLevel < 0 ){
 			rRetLevelTutorial = new CM_BaseLevelTutorial(this);
-		}else if( CM_SceneData.m_WorldsLevelsData[iSelectedWorld][iSelectedLevel].m_eTutorialName == TutorialName.TUTORIAL_BASE ){
+		}else if( CM_SceneData.m_WorldsLevelsData[iSelectedWorld][iSelectedLevel].m_eTutorialName == TutorialName.TUTORIAL_DRAW ){
             rRetLevelTutorial = new CM_LevelTutorial_W1L1(this);
         }else if( CM_SceneData.m_WorldsLevelsData[iSelectedWorld][iSelectedLevel].m_eTutorialName == TutorialName.TUTORIAL_UNDO ){
 			rRetLevelTutorial = new CM_LevelTutorial_W1L2(this);

@@ -62,7 +62,7 @@ public class CM_UndoHint
             {
                 m_bIsVisible = false;
             }
-            if (m_rGameLevel.PathManager.TouchState != CM_PathManager.TouchMode.MODE_NONE)
+            if (m_rGameLevel.PathManager.TouchState != CM_PathManager.TouchMode.MODE_NOTOUCH)
             {
                 m_bIsVisible = false;
             }

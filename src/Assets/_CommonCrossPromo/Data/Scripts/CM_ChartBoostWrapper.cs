@@ -27,6 +27,7 @@ public class CM_ChartBoostWrapper
 	
 	public static void ShowInterstitial()
 	{
+		Debug.Log("ChartBoost: ShowInterstitial");
 	}
 	
 	//----------------------------------------
