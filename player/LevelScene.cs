@@ -177,6 +177,17 @@ public static class LevelScene
 		{
 			Dog(rAgents);
 		}
+
+		// The drawing cosmetics (a level object too): CM_TouchFeedback puts its four emitters under "Cosmetics".
+		GameObject rCosmetics = new GameObject(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_COSMETICS_NODE]);
+		GameObject rTouchFeedbackNode = Scenes.Child(rCosmetics, "TouchFeedback");
+		rTouchFeedbackNode.SetActive(false);
+		CM_TouchFeedback rTouchFeedback = rTouchFeedbackNode.AddComponent<CM_TouchFeedback>();
+		rTouchFeedback.m_rConnectionEmitterPrefab = Particles(rPrefabs, "ConnectionEmitter");
+		rTouchFeedback.m_rDrawWrongEmitterPrefab = Particles(rPrefabs, "DrawWrongEmitter");
+		rTouchFeedback.m_rDrawRightWeakEmitterPrefab = Particles(rPrefabs, "DrawRightWeakEmitter");
+		rTouchFeedback.m_rDrawRightStrongEmitterPrefab = Particles(rPrefabs, "DrawRightStrongEmitter");
+		rTouchFeedbackNode.SetActive(true);
 	}
 
 	static void BuildLabyrinth(bool bWalls)
@@ -398,9 +409,11 @@ public static class LevelScene
 		}
 	}
 
-	static void Particles(GameObject rParent, string strName)
+	static GameObject Particles(GameObject rParent, string strName)
 	{
-		Scenes.Child(rParent, strName).AddComponent<ParticleSystem>();
+		GameObject rNode = Scenes.Child(rParent, strName);
+		rNode.AddComponent<ParticleSystem>();
+		return rNode;
 	}
 
 	static void Sound(GameObject rNode, string strClip)

@@ -40,6 +40,7 @@ public static class MenuScenes
 		rManager.AddComponent<CM_PluginsManager>().m_rKamcordPrefab = rKamcordPrefab;
 		rManager.AddComponent<CM_Pointer>();
 		rManager.AddComponent<CM_AchievementsManager>();
+		rManager.AddComponent<CM_FPSDraw>();
 		rManager.SetActive(true);
 	}
 

@@ -55,16 +55,14 @@ public class ActorTests
 	}
 
 	// One drag per leg of the trail ("col,row col,row ...").
-	static string Draw(PlayerSession rSession, string strTrail)
+	static void Draw(PlayerSession rSession, string strTrail)
 	{
 		string[] vCells = strTrail.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-		string strOut = "";
 		for(int i = 1; i < vCells.Length; ++i)
 		{
 			Vector3 vFrom = Point(vCells[i - 1]), vTo = Point(vCells[i]);
-			strOut += rSession.Run(Format("drag {0:0} {1:0} {2:0} {3:0} 20", vFrom.x, vFrom.y, vTo.x, vTo.y));
+			rSession.Run(Format("drag {0:0} {1:0} {2:0} {3:0} 20", vFrom.x, vFrom.y, vTo.x, vTo.y));
 		}
-		return strOut;
 	}
 
 	// Clicks the HUD button at the centre of its trigger rect (GUI coordinates, origin top left).

@@ -39,8 +39,13 @@ public sealed class PlayerSession : IDisposable
 		return Run("screen");
 	}
 
+	// The audio manager outlives a session in one process: leave the sound on for the next one.
 	public void Dispose()
 	{
+		if(!CM_AudioManager.Instance.AudioEnabled)
+		{
+			CM_AudioManager.Instance.ToggleAudio();
+		}
 		Console.SetOut(m_rOldOut);
 	}
 }

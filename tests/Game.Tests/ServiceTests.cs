@@ -184,21 +184,11 @@ public class ServiceTests
 	{
 		using(PlayerSession rSession = new PlayerSession())
 		{
-			try
-			{
-				rSession.Run("wait 7", "click 110 240");
-				rSession.Run(Join(new string[] { "click 400 240", "wait 1" }, LEVEL_1, WIN));
-				string strOut = RunPlayer(rSession.PrefsPath, "wait 7", "screen", "click 400 240", "wait 1", "screen");
-				Assert.Contains("tex_main_audioButton_off", strOut);
-				Assert.Equal(3, Count(strOut, "tex_levels_starButton_on"));
-			}
-			finally
-			{
-				if(!CM_AudioManager.Instance.AudioEnabled)
-				{
-					CM_AudioManager.Instance.ToggleAudio();
-				}
-			}
+			rSession.Run("wait 7", "click 110 240");
+			rSession.Run(Join(new string[] { "click 400 240", "wait 1" }, LEVEL_1, WIN));
+			string strOut = RunPlayer(rSession.PrefsPath, "wait 7", "screen", "click 400 240", "wait 1", "screen");
+			Assert.Contains("tex_main_audioButton_off", strOut);
+			Assert.Equal(3, Count(strOut, "tex_levels_starButton_on"));
 		}
 	}
 

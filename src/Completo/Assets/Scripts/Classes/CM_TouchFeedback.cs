@@ -140,7 +140,7 @@ public class CM_TouchFeedback : CM_LevelObject
                     m_rDrawRightWeakEmitter.Play();
                 }
             }
-            else if (eCurrentTouchMode == CM_PathManager.TouchMode.MODE_NONE)
+            else if (eCurrentTouchMode == CM_PathManager.TouchMode.MODE_NOTOUCH)
             {
                 m_rDrawWrongEmitter.Stop();
                 m_rDrawRightWeakEmitter.Stop();
