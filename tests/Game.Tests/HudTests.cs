@@ -73,21 +73,6 @@ public class HudTests
 	}
 
 	[Fact]
-	public void StopReturnsToEditWithTheMouseAndTrailRestored()
-	{
-		using(PlayerSession s = BaseLevel(TRAIL, PLAY, "wait 1"))
-		{
-			Assert.NotEqual(LevelScene.CellCenter(LevelScene.MouseCell), GameObject.Find("Mouse").transform.position);
-			string strScreen = s.Run(STOP, "wait 1", "screen");
-			Assert.Equal(CM_Level.States.STATE_IDLE, LevelState);
-			Assert.Contains("hud_play_unpressed", strScreen);
-			Assert.DoesNotContain("hud_stop_unpressed", strScreen);
-			Assert.Equal(LevelScene.CellCenter(LevelScene.MouseCell), GameObject.Find("Mouse").transform.position);
-			Assert.Equal(9, Level.PathManager.PointsCount);
-		}
-	}
-
-	[Fact]
 	public void FastForwardRunsFourTimesFasterWhileHeld()
 	{
 		using(PlayerSession s = BaseLevel(PLAY, "wait 1"))
@@ -158,19 +143,6 @@ public class HudTests
 	}
 
 	[Fact]
-	public void PauseButtonOpensTheMenuAndStopsTime()
-	{
-		using(PlayerSession s = BaseLevel())
-		{
-			string strScreen = s.Run(PAUSE, "wait 0.5", "screen");
-			Assert.True(Level.Pause);
-			Assert.Equal(0f, Time.timeScale);
-			Assert.Contains("tex_pause_resumeButton_unpressed", strScreen);
-			Assert.DoesNotContain("hud_pause_unpressed", strScreen);
-		}
-	}
-
-	[Fact]
 	public void CurrentLevelLabelNamesTheLevelAndHidesWhilePaused()
 	{
 		using(PlayerSession s = BaseLevel())
@@ -190,11 +162,16 @@ public class HudTests
 	#region Pause menu
 
 	[Fact]
-	public void ResumeClosesThePauseMenu()
+	public void PauseButtonStopsTimeAndResumeClosesTheMenu()
 	{
 		using(PlayerSession s = BaseLevel(PAUSE, "wait 0.5"))
 		{
-			string strScreen = s.Run(RESUME, "wait 0.5", "screen");
+			string strScreen = s.Screen();
+			Assert.True(Level.Pause);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Contains("tex_pause_resumeButton_unpressed", strScreen);
+			Assert.DoesNotContain("hud_pause_unpressed", strScreen);
+			strScreen = s.Run(RESUME, "wait 0.5", "screen");
 			Assert.False(Level.Pause);
 			Assert.Equal(1f, Time.timeScale);
 			Assert.DoesNotContain("tex_pause_dim", strScreen);

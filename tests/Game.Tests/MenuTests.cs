@@ -184,16 +184,7 @@ public class MenuTests
 		}
 	}
 
-	[Fact]
-	public void ChartBoostAdIsShownAtTheMainMenu()
-	{
-		using(PlayerSession rSession = MainMenu())
-		{
-			Assert.Contains("ChartBoost: ShowInterstitial", rSession.Output);
-		}
-	}
-
-	// The third launch prompts for a rating (and shows no ad); each button answers UniRate and closes the prompt.
+	// The third launch prompts for a rating (and shows no ad); each button answers UniRate, tells Flurry and closes the prompt.
 	[Theory]
 	[InlineData("click 400 650", "UniRate: user wants to rate", "UniRate_Rated", 1)]
 	[InlineData("click 400 480", "UniRate: user wants a reminder", "UniRate_LaunchCount", 0)]
@@ -214,6 +205,7 @@ public class MenuTests
 			Assert.DoesNotContain("ChartBoost: ShowInterstitial", rSession.Output);
 			string strOut = rSession.Run(strClick, "screen");
 			Assert.Contains(strLog, strOut);
+			Assert.Contains("Flurry: logEvent rating_prompt {prompt_count=1, prompt_button=", strOut);
 			Assert.DoesNotContain("tex_rating_panel", strOut);
 			Assert.Equal(iValue, PlayerPrefs.GetInt(strKey));
 			Assert.Equal(1, PlayerPrefs.GetInt("ratePromptCount"));

@@ -94,22 +94,6 @@ public class ServiceTests
 		}
 	}
 
-	// The third launch prompts for a rating; the answer goes to Flurry with the count of prompts answered.
-	[Fact]
-	public void RatingAnswerIsLoggedToFlurry()
-	{
-		string strPrefs = null;
-		for(int iLaunch = 0; iLaunch < 3; ++iLaunch)
-		{
-			using(PlayerSession rSession = new PlayerSession(false, strPrefs))
-			{
-				strPrefs = rSession.PrefsPath;
-				string strOut = rSession.Run("wait 7", "click 400 480", "wait 1");
-				Assert.Equal(iLaunch == 2 ? 1 : 0, Count(strOut, "Flurry: logEvent rating_prompt {prompt_count=1, prompt_button=NAME_RATE_LATER} timed=False"));
-			}
-		}
-	}
-
 	[Fact]
 	public void KamcordRecordsTheRunAndTheShareButtonShowsItsView()
 	{
