@@ -25,7 +25,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, double>> s_vTimedDestroys = new List<KeyValuePair<Object, double>>();
 		static List<GameObject> s_vBuilt = new List<GameObject>();
 		static int s_iBuilding;
-		static bool s_bStartPending;
+		static bool s_bStartPending, s_bInStep;
 		static string s_strPendingLevel;
 		static AsyncOperation s_rPendingOperation;
 
@@ -62,7 +62,7 @@ namespace UnityEngine
 			s_vTimedDestroys.Clear();
 			s_vBuilt.Clear();
 			s_iBuilding = 0;
-			s_bStartPending = false;
+			s_bStartPending = s_bInStep = false;
 			s_strPendingLevel = null;
 			s_rPendingOperation = null;
 			QuitRequested = false;
@@ -109,6 +109,7 @@ namespace UnityEngine
 		// One frame of 0.02 s.
 		public static void Step()
 		{
+			s_bInStep = true;
 			Input.NextFrame();
 			Time.BeginFrame();
 			RunStarts();
@@ -136,6 +137,7 @@ namespace UnityEngine
 			Event.current = null;
 			ResumeWaiting(typeof(WaitForEndOfFrame));
 			s_vCoroutines.RemoveAll(co => co.m_bDone);
+			s_bInStep = false;
 			EndOfFrame();
 		}
 
@@ -446,10 +448,17 @@ namespace UnityEngine
 			s_rPendingOperation = op;
 		}
 
+		// OnApplicationQuit, then every object is destroyed (at the end of the frame, or at once outside one).
 		internal static void Quit()
 		{
 			SendToAll("OnApplicationQuit", null);
 			QuitRequested = true;
+			s_strPendingLevel = null;
+			foreach (GameObject go in s_vObjects.ToArray())
+				if ((object)go.m_rTransform.m_rParent == null)
+					s_vDestroyQueue.Add(go);
+			if (!s_bInStep)
+				EndOfFrame();
 		}
 
 		static void SendToAll(string strMessage, object arg)

@@ -146,8 +146,11 @@ public class MenuTests
 			Assert.Contains(MAIN_PAGE, rSession.Run("click 489 433", "wait 1", "screen"));
 			rSession.Run("key Escape", "wait 1");
 			Assert.Contains(MAIN_PAGE, rSession.Run("key Escape", "wait 1", "screen"));
+			Assert.DoesNotContain("world_0_tut_traccia_played", System.IO.File.ReadAllText(rSession.PrefsPath));
 			rSession.Run("key Escape", "wait 1", "pad Win32_A");
 			Assert.False(GamePlayer.Running);
+			// Quitting destroys the scene: the SceneManager saves the data on its way out.
+			Assert.Contains("world_0_tut_traccia_played", System.IO.File.ReadAllText(rSession.PrefsPath));
 		}
 	}
 
