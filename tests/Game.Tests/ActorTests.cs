@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // Issue: the level actors (cats, dog, rats, buttons, doors, fans, walls) and the pre-level feature cuts, played on the
 // player's level board (player/LevelScene.cs: cells are (column, row), trails are drawn from the cheese at 5,1).
-// The levels are locked on a fresh save, so each test selects its level as the level button does: it sets the current
-// level and sends MSGID_SCENE_LEVEL_SELECTED to the SceneManager; drawing and HUD presses are typed commands.
+// Each test starts on a save with the earlier levels won (and, for a try-and-buy level, the full version marked bought by
+// the test) and selects its level as the level button does; drawing and HUD presses are typed commands.
 public class ActorTests
 {
 	// World 0 level indexes (CM_SceneData).
@@ -17,19 +19,37 @@ public class ActorTests
 
 	#region Helpers
 
+	// Boots to the main menu on a save where the earlier levels of world 0 are won (3 stars each); for a try-and-buy
+	// level the test itself marks the full version bought (PlayerSession clears it).
+	static PlayerSession Boot(int iLevel)
+	{
+		string strPrefs = Path.Combine(Path.GetTempPath(), "fc_actor_" + Guid.NewGuid().ToString("N") + ".prefs");
+		File.WriteAllLines(strPrefs, Enumerable.Range(0, iLevel).Select(i => "f\t" + CM_SceneData.m_WorldsLevelsData[0][i].m_eLevelName + "_consumedsmell\t0"));
+		if(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_bTryAndBuyLock)
+		{
+			StoreBinding.MarkPurchasedForTest(CM_GameConfig.FullVersionProductId);
+		}
+		PlayerSession rSession = new PlayerSession(false, strPrefs);
+		rSession.Run("wait 7");
+		return rSession;
+	}
+
+	// Selects the level as its button does once the button's locks (stars, try-and-buy) let it through.
 	static void Select(int iLevel)
 	{
-		CM_AppDataManager.Instance().SetCurrentWorldAndLevel(0, iLevel);
+		CM_AppDataManager rData = CM_AppDataManager.Instance();
+		Assert.True(rData.IsLevelUnlocked(0, iLevel, rData.GetEarnedStarsPerWorld(0)));
+		Assert.False(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_bTryAndBuyLock && CM_GameConfig.Instance().FreeVersionTryAndBuy);
+		rData.SetCurrentWorldAndLevel(0, iLevel);
 		CM_MessageHandler rButton = new CM_MessageHandler();
 		rButton.SendMessage(GameObject.Find("SceneManager").GetComponent<CM_SceneManager>().MessageHandler, new CM_BaseMessage(MessageID.MSGID_SCENE_LEVEL_SELECTED, rButton));
 		rButton.RemoveFromDispatcher();
 	}
 
-	// Boots to the main menu, selects the level and waits through its cut and the mouse intro to the edit phase.
+	// Selects the level and waits through its cut and the mouse intro to the edit phase.
 	static PlayerSession Enter(int iLevel)
 	{
-		PlayerSession rSession = new PlayerSession();
-		rSession.Run("wait 7");
+		PlayerSession rSession = Boot(iLevel);
 		Select(iLevel);
 		rSession.Run("wait 7");
 		return rSession;
@@ -345,9 +365,8 @@ public class ActorTests
 	[InlineData(true)]
 	public void FeatureCutPlaysBeforeTheLevel(bool bTouch)
 	{
-		using(PlayerSession rSession = new PlayerSession())
+		using(PlayerSession rSession = Boot(BOTTONE_PORTA))
 		{
-			rSession.Run("wait 7");
 			Select(BOTTONE_PORTA);
 			Assert.Contains("Scene: scene_featurecut_door", rSession.Run("wait 1"));
 			string strOut = bTouch ? rSession.Run("click 400 640", "wait 0.5") : rSession.Run("wait 2.5");

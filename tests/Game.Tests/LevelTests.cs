@@ -319,6 +319,10 @@ public class LevelTests
 	{
 		using(PlayerSession s = new PlayerSession())
 		{
+			if(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_bTryAndBuyLock)
+			{
+				StoreBinding.MarkPurchasedForTest(CM_GameConfig.FullVersionProductId);
+			}
 			CM_AppDataManager.Instance().SetCurrentWorldAndLevel(0, iLevel);
 			Application.LoadLevel(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_eLevelName.ToString());
 			s.Run("wait 0.1");

@@ -39,9 +39,10 @@ public sealed class PlayerSession : IDisposable
 		return Run("screen");
 	}
 
-	// The audio manager outlives a session in one process: leave the sound on for the next one.
+	// The audio manager and the store outlive a session in one process: leave the sound on and nothing bought.
 	public void Dispose()
 	{
+		StoreBinding.ClearPurchasesForTest();
 		if(!CM_AudioManager.Instance.AudioEnabled)
 		{
 			CM_AudioManager.Instance.ToggleAudio();
