@@ -126,9 +126,6 @@ namespace UnityEngine
 		List<AnimationState> m_vStates = new List<AnimationState>();
 		List<AnimationState> m_vQueue = new List<AnimationState>();
 
-		// Kept for the scene builder; clips are started by the game's own Play calls, not at activation.
-		public bool playAutomatically { get; set; } = true;
-
 		public AnimationClip clip
 		{
 			get { return m_rClip; }

@@ -13,8 +13,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 
 		public bool isPlaying { get { Sync(); return m_bPlaying; } }
 
@@ -40,10 +38,6 @@ namespace UnityEngine
 			Sync();
 			m_bPaused = m_bPlaying;
 			m_bPlaying = false;
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-		{
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)

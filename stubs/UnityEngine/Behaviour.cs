@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Behaviour and UnityEngine.MonoBehaviour: the enabled flag (OnEnable/OnDisable on change),
 // coroutines and Invoke. The messages themselves (Awake, Start, Update...) are called by EngineLoop.
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -48,48 +47,10 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine(this, routine, null);
+			Coroutine co = new Coroutine(this, routine);
 			EngineLoop.s_vCoroutines.Add(co);
 			co.Resume();
 			return co;
 		}
-
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = EngineLoop.FindMessage(GetType(), methodName);
-			IEnumerator routine = m == null ? null : m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }) as IEnumerator;
-			if (routine == null)
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			Coroutine co = StartCoroutine(routine);
-			if (co != null)
-				co.m_strMethod = methodName;
-			return co;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine co in EngineLoop.s_vCoroutines)
-				if (co.m_rOwner == this && co.m_strMethod == methodName)
-					co.m_bDone = true;
-		}
-
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
-
-		public void Invoke(string methodName, float time) { EngineLoop.s_vInvokes.Add(new EngineLoop.Invocation(this, methodName, Time.Now + time)); }
-
-		public void CancelInvoke() { EngineLoop.s_vInvokes.RemoveAll(i => i.m_rOwner == this); }
-
-		public void CancelInvoke(string methodName) { EngineLoop.s_vInvokes.RemoveAll(i => i.m_rOwner == this && i.m_strMethod == methodName); }
-
-		public bool IsInvoking() { return EngineLoop.s_vInvokes.Exists(i => i.m_rOwner == this); }
-
-		public bool IsInvoking(string methodName) { return EngineLoop.s_vInvokes.Exists(i => i.m_rOwner == this && i.m_strMethod == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -114,11 +114,6 @@ namespace UnityEngine
 			return ViewportToScreenPoint(WorldToViewportPoint(position));
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
-		}
-
 		// The ray starts on the near plane: along forward for orthographic, from the camera position for perspective.
 		public Ray ViewportPointToRay(Vector3 position)
 		{

@@ -19,8 +19,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return m_rGameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return m_rGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_rGameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return m_rGameObject.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return m_rGameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_rGameObject.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { m_rGameObject.SendMessage(methodName, value); }

@@ -37,18 +37,16 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour m_rOwner;
 		internal readonly IEnumerator m_rRoutine;
-		internal string m_strMethod;
 		internal bool m_bDone;
 		internal object m_rWait;
 		internal double m_dResumeAt;
 		internal int m_iYieldFrame;
 		internal Coroutine m_rWaiter;
 
-		internal Coroutine(MonoBehaviour rOwner, IEnumerator rRoutine, string strMethod)
+		internal Coroutine(MonoBehaviour rOwner, IEnumerator rRoutine)
 		{
 			m_rOwner = rOwner;
 			m_rRoutine = rRoutine;
-			m_strMethod = strMethod;
 		}
 
 		// True when the coroutine may go on in the per-frame coroutine pass.

@@ -19,7 +19,6 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_vObjects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> s_vScripts = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> s_vCoroutines = new List<Coroutine>();
-		internal static readonly List<Invocation> s_vInvokes = new List<Invocation>();
 
 		static readonly List<Object> s_vDestroyQueue = new List<Object>();
 		static readonly List<KeyValuePair<Object, double>> s_vTimedDestroys = new List<KeyValuePair<Object, double>>();
@@ -28,20 +27,6 @@ namespace UnityEngine
 		static bool s_bStartPending, s_bInStep;
 		static string s_strPendingLevel;
 		static AsyncOperation s_rPendingOperation;
-
-		internal sealed class Invocation
-		{
-			internal readonly MonoBehaviour m_rOwner;
-			internal readonly string m_strMethod;
-			internal readonly double m_dAt;
-
-			internal Invocation(MonoBehaviour rOwner, string strMethod, double dAt)
-			{
-				m_rOwner = rOwner;
-				m_strMethod = strMethod;
-				m_dAt = dAt;
-			}
-		}
 
 		#region Driving (player and tests)
 
@@ -57,7 +42,6 @@ namespace UnityEngine
 			s_vObjects.Clear();
 			s_vScripts.Clear();
 			s_vCoroutines.Clear();
-			s_vInvokes.Clear();
 			s_vDestroyQueue.Clear();
 			s_vTimedDestroys.Clear();
 			s_vBuilt.Clear();
@@ -128,7 +112,6 @@ namespace UnityEngine
 			foreach (Coroutine co in s_vCoroutines.ToArray())
 				if (co.Ready)
 					co.Resume();
-			RunInvokes();
 			RunStarts();
 			CallAll("LateUpdate");
 			RunStarts();
@@ -337,7 +320,6 @@ namespace UnityEngine
 			{
 				mb.m_bRunning = false;
 				StopCoroutines(mb);
-				s_vInvokes.RemoveAll(i => i.m_rOwner == (object)mb);
 			}
 		}
 
@@ -390,19 +372,6 @@ namespace UnityEngine
 			foreach (Coroutine co in s_vCoroutines.ToArray())
 				if (!co.m_bDone && co.m_rWait != null && co.m_rWait.GetType() == waitType)
 					co.Resume();
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in s_vInvokes.ToArray())
-			{
-				if (i.m_dAt > Time.s_dTime + 1e-5 || !s_vInvokes.Remove(i))
-					continue;
-				if (!i.m_rOwner)
-					continue;
-				if (!Send(i.m_rOwner, i.m_strMethod, null))
-					Debug.LogError("Trying to Invoke method: " + i.m_rOwner.GetType().Name + "." + i.m_strMethod + " couldn't be called.");
-			}
 		}
 
 		static void EndOfFrame()

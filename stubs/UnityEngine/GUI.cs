@@ -38,8 +38,6 @@ namespace UnityEngine
 	{
 		public Font font { get; set; }
 		public TextAnchor alignment { get; set; }
-		public int fontSize { get; set; }
-		public bool wordWrap { get; set; }
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 	}
 

@@ -103,38 +103,6 @@ namespace UnityEngine
 			return v.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			if (!activeInHierarchy)
-				return null;
-			T rFound = GetComponent<T>();
-			if (rFound != null)
-				return rFound;
-			foreach (Transform t in m_rTransform.m_vChildren)
-			{
-				rFound = t.m_rGameObject.GetComponentInChildren<T>();
-				if (rFound != null)
-					return rFound;
-			}
-			return null;
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component
-		{
-			List<T> v = new List<T>();
-			CollectInChildren(v, includeInactive);
-			return v.ToArray();
-		}
-
-		void CollectInChildren<T>(List<T> v, bool bIncludeInactive) where T : Component
-		{
-			if (!bIncludeInactive && !activeInHierarchy)
-				return;
-			v.AddRange(GetComponents<T>());
-			foreach (Transform t in m_rTransform.m_vChildren)
-				t.m_rGameObject.CollectInChildren(v, bIncludeInactive);
-		}
-
 		public static GameObject Find(string name)
 		{
 			string[] aParts = name.Trim('/').Split('/');
@@ -162,21 +130,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] a = FindGameObjectsWithTag(tag);
-			return a.Length > 0 ? a[0] : null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> v = new List<GameObject>();
-			foreach (GameObject go in EngineLoop.s_vObjects)
-				if (!go.m_bDestroyed && go.tag == tag && go.activeInHierarchy)
-					v.Add(go);
-			return v.ToArray();
-		}
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public void SendMessage(string methodName, object value)
@@ -185,17 +138,6 @@ namespace UnityEngine
 				return;
 			if (!Deliver(methodName, value))
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			if (!activeInHierarchy)
-				return;
-			Deliver(methodName, value);
-			foreach (Transform t in m_rTransform.m_vChildren.ToArray())
-				t.m_rGameObject.BroadcastMessage(methodName, value);
 		}
 
 		bool Deliver(string strMethod, object value)

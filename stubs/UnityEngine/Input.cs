@@ -1,29 +1,17 @@
-// Stand-in for UnityEngine.Input (+ Touch, TouchPhase, KeyCode): state fed by the player through the Set/Press
+// Stand-in for UnityEngine.Input (+ Touch, KeyCode): state fed by the player through the Set/Press
 // methods; EngineLoop calls NextFrame at the start of each frame to take the new state and compute down/up edges.
 // A mouse platform: no touches.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase
-	{
-		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
-	}
-
 	public struct Touch
 	{
 		internal int m_iFingerId;
-		internal Vector2 m_vPosition, m_vDeltaPosition;
-		internal TouchPhase m_ePhase;
+		internal Vector2 m_vPosition;
 
 		public int fingerId { get { return m_iFingerId; } }
 		public Vector2 position { get { return m_vPosition; } }
-		public Vector2 deltaPosition { get { return m_vDeltaPosition; } }
-		public TouchPhase phase { get { return m_ePhase; } }
 	}
 
 	public enum KeyCode
@@ -46,7 +34,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Vector3 s_vMousePosition;
-		static readonly bool[] s_abMouseFed = new bool[3], s_abMouse = new bool[3], s_abMousePrev = new bool[3];
+		static readonly bool[] s_abMouseFed = new bool[3], s_abMouse = new bool[3];
 		static readonly HashSet<KeyCode> s_setPressed = new HashSet<KeyCode>(), s_setHeld = new HashSet<KeyCode>();
 		static HashSet<KeyCode> s_setKeys = new HashSet<KeyCode>(), s_setKeysPrev = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> s_dictAxes = new Dictionary<string, float>();
@@ -56,13 +44,10 @@ namespace UnityEngine
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return s_aNoTouches; } }
-		public static bool anyKey { get { return s_setKeys.Count > 0 || s_abMouse[0] || s_abMouse[1] || s_abMouse[2]; } }
 
 		public static Touch GetTouch(int index) { return s_aNoTouches[index]; }
 
 		public static bool GetMouseButton(int button) { return s_abMouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return s_abMouse[button] && !s_abMousePrev[button]; }
-		public static bool GetMouseButtonUp(int button) { return !s_abMouse[button] && s_abMousePrev[button]; }
 
 		public static bool GetKey(KeyCode key) { return s_setKeys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_setKeys.Contains(key) && !s_setKeysPrev.Contains(key); }
@@ -102,7 +87,7 @@ namespace UnityEngine
 		{
 			s_vMousePosition = Vector3.zero;
 			for (int i = 0; i < 3; i++)
-				s_abMouseFed[i] = s_abMouse[i] = s_abMousePrev[i] = false;
+				s_abMouseFed[i] = s_abMouse[i] = false;
 			s_setPressed.Clear();
 			s_setHeld.Clear();
 			s_setKeys.Clear();
@@ -123,7 +108,6 @@ namespace UnityEngine
 			s_setPressed.Clear();
 			for (int i = 0; i < 3; i++)
 			{
-				s_abMousePrev[i] = s_abMouse[i];
 				s_abMouse[i] = s_abMouseFed[i];
 			}
 		}

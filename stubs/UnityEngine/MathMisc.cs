@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
@@ -30,9 +29,7 @@ namespace UnityEngine
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
@@ -41,8 +38,6 @@ namespace UnityEngine
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float InverseLerp(float a, float b, float v) { return a != b ? Clamp01((v - a) / (b - a)) : 0f; }
-		public static float MoveTowards(float current, float target, float maxDelta) { return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta; }
 		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
 		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Math.Abs(t - length); }
 
@@ -89,11 +84,8 @@ namespace UnityEngine
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color gray { get { return grey; } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color x, Color y, float t)
@@ -138,7 +130,6 @@ namespace UnityEngine
 
 		public Vector3 normal { get { return m_vNormal; } set { m_vNormal = value; } }
 		public float distance { get { return m_fDistance; } set { m_fDistance = value; } }
-		public float GetDistanceToPoint(Vector3 p) { return Vector3.Dot(m_vNormal, p) + m_fDistance; }
 
 		public bool Raycast(Ray ray, out float enter)
 		{
@@ -246,44 +237,8 @@ namespace UnityEngine
 
 	public class AnimationCurve
 	{
-		Keyframe[] m_arrKeys;
+		public Keyframe[] keys;
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])m_arrKeys.Clone(); }
-			set
-			{
-				m_arrKeys = value != null ? (Keyframe[])value.Clone() : new Keyframe[0];
-				Array.Sort(m_arrKeys, (k1, k2) => k1.time.CompareTo(k2.time));
-			}
-		}
-
-		public int length { get { return m_arrKeys.Length; } }
-		public Keyframe this[int index] { get { return m_arrKeys[index]; } }
-
-		public float Evaluate(float time)
-		{
-			int n = m_arrKeys.Length;
-			if (n == 0)
-				return 0f;
-			if (time <= m_arrKeys[0].time)
-				return m_arrKeys[0].value;
-			if (time >= m_arrKeys[n - 1].time)
-				return m_arrKeys[n - 1].value;
-			int i = 1;
-			while (m_arrKeys[i].time < time)
-				i++;
-			Keyframe k0 = m_arrKeys[i - 1], k1 = m_arrKeys[i];
-			float dt = k1.time - k0.time;
-			if (dt <= 0f || time == k1.time)
-				return k1.value;
-			if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent))
-				return k0.value;
-			float s = (time - k0.time) / dt, s2 = s * s, s3 = s2 * s;
-			return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * k0.outTangent * dt
-				+ (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * k1.inTangent * dt;
-		}
 	}
 }

@@ -47,8 +47,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { EngineLoop.QueueDestroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { EngineLoop.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -96,12 +94,6 @@ namespace UnityEngine
 						vFound.Add(c as T);
 			}
 			return vFound.ToArray();
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] a = FindObjectsOfType<T>();
-			return a.Length > 0 ? a[0] : null;
 		}
 	}
 }

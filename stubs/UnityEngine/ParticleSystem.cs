@@ -12,8 +12,6 @@ namespace UnityEngine
 		public float duration { get; set; } = 1f;
 		public bool loop { get; set; } = true;
 		public float startLifetime { get; set; } = 5f;
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
 		public int particleCount { get; private set; }
 
 		public bool isPlaying { get { Sync(); return m_bPlaying; } }

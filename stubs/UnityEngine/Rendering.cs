@@ -37,7 +37,6 @@ namespace UnityEngine
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_dictOffsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_dictOffsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { m_dictScales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_dictScales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f); }
 	}
 
 	public class Renderer : Component
@@ -133,7 +132,6 @@ namespace UnityEngine
 	public class LightmapData
 	{
 		public Texture2D lightmapFar { get; set; }
-		public Texture2D lightmapNear { get; set; }
 	}
 
 	public static class LightmapSettings

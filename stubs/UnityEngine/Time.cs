@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)Now; } }
 		public static float deltaTime { get { return s_bInFixed ? fixedDeltaTime : s_fDeltaTime; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float unscaledDeltaTime { get { return c_fFrameTime; } }
 		public static float fixedTime { get { return (float)s_dFixedTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform: local position/rotation/scale in a parent/child hierarchy; world values are
 // composed through the parents (point = parent(rotation * (scale * p) + position)); rotations are kept normalized.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Vector3 m_vLocalPosition = Vector3.zero;
 		internal Quaternion m_qLocalRotation = Quaternion.identity;
@@ -32,7 +31,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale { get { return (object)m_rParent == null ? m_vLocalScale : Vector3.Scale(m_rParent.lossyScale, m_vLocalScale); } }
 
@@ -48,8 +46,6 @@ namespace UnityEngine
 				return (object)m_rParent == null ? m : m_rParent.localToWorldMatrix * m;
 			}
 		}
-
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		// Unity 4: setting the parent keeps the world pose.
 		public Transform parent
@@ -77,8 +73,6 @@ namespace UnityEngine
 		public Transform root { get { return (object)m_rParent == null ? this : m_rParent.root; } }
 		public int childCount { get { return m_vChildren.Count; } }
 		public Transform GetChild(int index) { return m_vChildren[index]; }
-
-		public IEnumerator GetEnumerator() { return m_vChildren.ToArray().GetEnumerator(); }
 
 		// Child by name, or by path "a/b"; inactive children included.
 		public Transform Find(string name)
@@ -110,26 +104,6 @@ namespace UnityEngine
 		{
 			Vector3 p = (object)m_rParent == null ? position : m_rParent.InverseTransformPoint(position);
 			return Divide(Quaternion.Inverse(m_qLocalRotation) * (p - m_vLocalPosition), m_vLocalScale);
-		}
-
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-		public void Rotate(Vector3 eulerAngles) { m_qLocalRotation = m_qLocalRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
-		public void Rotate(Vector3 axis, float angle) { m_qLocalRotation = m_qLocalRotation * Quaternion.AngleAxis(angle, axis); }
-
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			Vector3 vDir = worldPosition - position;
-			if (vDir.sqrMagnitude > 0f)
-				rotation = Quaternion.LookRotation(vDir, worldUp);
 		}
 
 		static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
