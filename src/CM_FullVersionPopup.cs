@@ -76,6 +76,7 @@ public class CM_FullVersionPopup
 							{
 								case MenuButtonsName.NAME_IAP_CANCEL:
 									Enable = false;
+									CM_InputManager.SetGamepadButtonProcessed(CM_InputManager.GPButtonName.GB_BACK);
 									break;
 									
 								case MenuButtonsName.NAME_IAP_PURCHASE:

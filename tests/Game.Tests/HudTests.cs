@@ -190,6 +190,19 @@ public class HudTests
 		}
 	}
 
+	// Free version, levels 1-6 won: level 7's Skip would lead to the try-and-buy level 8, so it is refused.
+	[Fact]
+	public void PauseMenuSkipIsRefusedBeforeATryAndBuyLevel()
+	{
+		string[] vWon = Array.ConvertAll(CM_SceneData.m_WorldsLevelsData[0][..6], r => r.m_eLevelName.ToString());
+		using(PlayerSession s = Open(vWon, false, "click 200 590", "wait 9", PAUSE, "wait 0.5"))
+		{
+			string strOut = s.Run("click 570 282", "wait 2", "screen");
+			Assert.DoesNotContain("Scene:", strOut);
+			Assert.Contains("tex_pause_nextButton_disabled", strOut);
+		}
+	}
+
 	[Fact]
 	public void PauseMenuSoundButtonTurnsAudioOffAndOn()
 	{

@@ -87,7 +87,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TryAndBuyLevelOpensThePopupWhosePurchaseStaysUnpaidAndCancelOrEscapeClose()
+	public void TryAndBuyLevelOpensThePopupWhosePurchaseStaysUnpaidAndCancelEscapeOrPadBClose()
 	{
 		using(PlayerSession rSession = MainMenu(PrefsWithStars(5)))
 		{
@@ -99,6 +99,10 @@ public class MenuTests
 			Assert.DoesNotContain(POPUP, rSession.Run("click 311 333", "screen"));
 			Assert.Contains(POPUP, rSession.Run(LEVEL_8, "screen"));
 			strOut = rSession.Run("key Escape", "wait 1", "screen");
+			Assert.DoesNotContain(POPUP, strOut);
+			Assert.Contains(LEVEL_PAGE, strOut);
+			// one pad press closes the popup only: the page's Back, bound to the same button, stays unfired
+			strOut = rSession.Run(LEVEL_8, "pad Win32_B", "wait 1", "screen");
 			Assert.DoesNotContain(POPUP, strOut);
 			Assert.Contains(LEVEL_PAGE, strOut);
 			Assert.DoesNotContain("Scene: world_", rSession.Output);

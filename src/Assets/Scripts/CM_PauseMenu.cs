@@ -339,7 +339,9 @@ public class CM_PauseMenu : MonoBehaviour
 				if(!m_bShowHelp)
 				{
 					// Set SKIPLEVEL button state
-					if(CM_AppDataManager.Instance().IsNextLevelUnlocked() == true)
+					int iNextWorld = CM_AppDataManager.Instance().CurrentWorld, iNextLevel = CM_AppDataManager.Instance().CurrentLevel;
+					if(CM_AppDataManager.Instance().IsNextLevelUnlocked() == true && CM_AppDataManager.Instance().GetNextLevel(ref iNextWorld, ref iNextLevel) &&
+					   !(CM_GameConfig.Instance().FreeVersionTryAndBuy && CM_SceneData.m_WorldsLevelsData[iNextWorld][iNextLevel].m_bTryAndBuyLock))
 					{
 						p_GUIComponent.CurrentState = CM_GUIComponent.States.STATE_ON;
 					}

@@ -43,7 +43,8 @@ public class CM_InputManager
 		GBS_IDLE = 0,
 		GBS_PRESSED = 1,
 		GBS_HOLD = 2,
-		GBS_RELEASED = 3
+		GBS_RELEASED = 3,
+		GBS_PROCESSED = 4
 	};
 	
 	public enum GPButtonName
@@ -85,6 +86,7 @@ public class CM_InputManager
 		private string m_strButtonName;
 		private bool m_bPreviousButtonState;
 		private bool m_bCurrentButtonState;
+		public bool m_bProcessed;
 
 		// Ctor
         public GamepadButtonState( string strButtonName )
@@ -113,6 +115,10 @@ public class CM_InputManager
 			{
 				eState = GPButtonStateName.GBS_RELEASED;
 			}
+			if (m_bProcessed)
+			{
+				eState = GPButtonStateName.GBS_PROCESSED;
+			}
 
 			return eState;
 		}
@@ -121,6 +127,7 @@ public class CM_InputManager
 		{
 			// Salvo lo stato corrente
 			m_bPreviousButtonState = m_bCurrentButtonState;
+			m_bProcessed = false;
 			
 			// Prefisso
 			String strPrefix = Application.platform == RuntimePlatform.Android ? "Android_" : "Win32_";
@@ -564,6 +571,16 @@ public class CM_InputManager
 		}
 
 		return eState;
+	}
+
+	// Segna il tasto come gestito fino al prossimo polling
+	public static void SetGamepadButtonProcessed(GPButtonName eGamepadButton)
+	{
+		GamepadButtonState sButtonState;
+		if (m_sDictButtonStates.TryGetValue(eGamepadButton, out sButtonState))
+		{
+			sButtonState.m_bProcessed = true;
+		}
 	}
 	
 	// Setto metà velocità del joypad

@@ -126,7 +126,7 @@ public class CM_GUIButton : CM_GUIComponent
     {
 
         CM_InputManager.GPButtonStateName gpState = CM_InputManager.GetGamepadButtonState(m_eGPButtonName);
-        if (gpState != CM_InputManager.GPButtonStateName.GBS_NONE && gpState != CM_InputManager.GPButtonStateName.GBS_IDLE)
+        if (gpState != CM_InputManager.GPButtonStateName.GBS_NONE && gpState != CM_InputManager.GPButtonStateName.GBS_IDLE && gpState != CM_InputManager.GPButtonStateName.GBS_PROCESSED)
         {
             m_CurrentValue = Values.VALUE_INACTIVE;
 
