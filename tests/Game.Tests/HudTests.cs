@@ -129,16 +129,21 @@ public class HudTests
 		return iCount;
 	}
 
+	// The snapshot button (keyboard platform): banner and flash while the HUD's buttons are off, the capture, then the buttons back.
 	[Fact]
-	public void SnapshotIsHandledWithoutEffectOffThePenPlatform()
+	public void SnapshotShowsItsBannerAndFlashCapturesTheScreenAndGivesTheButtonsBack()
 	{
 		using(PlayerSession s = BaseLevel())
 		{
-			string strScreen = s.Run(SNAPSHOT, "wait 0.5", "screen");
-			Assert.False(Level.ShouldWaitScreenshot);
-			Assert.False(Level.Pause);
+			string strScreen = s.Run(SNAPSHOT, "screen");
+			Assert.Contains("hud_banner", strScreen);
+			Assert.Contains("hud_flash", strScreen);
+			Assert.DoesNotContain("hud_pause_unpressed", strScreen);
+			strScreen = s.Run("wait 0.5", "screen");
+			Assert.Contains("CaptureScreenshot: screenshot.png", strScreen);
 			Assert.DoesNotContain("hud_banner", strScreen);
-			Assert.DoesNotContain("screenshotUsed", File.ReadAllText(s.PrefsPath));
+			Assert.Contains("hud_pause_unpressed", strScreen);
+			Assert.Equal(CM_Level.States.STATE_IDLE, LevelState);
 		}
 	}
 

@@ -510,7 +510,7 @@ public class CM_Level : CM_LevelObject {
 		}else if ( MessageHandler.ReceivedMessageWithID(MessageID.MSGID_HUD_INGAMEMENU) != null ){
 			m_rGamePauseGUI.enabled = true;
 		}else if ( MessageHandler.ReceivedMessageWithID(MessageID.MSGID_HUD_SNAPSHOT) != null ){
-			if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN ){
+			if( CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD ){
 				m_iFramesToWaitScreenshots = m_iStartFrame;
                 CM_AppDataManager.Instance().ScreeenshotUsed = true;
             }
@@ -623,7 +623,7 @@ public class CM_Level : CM_LevelObject {
             }
         }
 
-        if (CM_SPenPlugin.Instance() != null) {
+        if (CM_SPenPlugin.Instance() != null || CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD) {
             if (m_iFramesToWaitScreenshots >= 0) {
                 --m_iFramesToWaitScreenshots;
             }
@@ -632,7 +632,7 @@ public class CM_Level : CM_LevelObject {
                 Application.CaptureScreenshot("screenshot.png");
             }
 
-            if (m_iFramesToWaitScreenshots == m_iCanvasFrame) {
+            if (m_iFramesToWaitScreenshots == m_iCanvasFrame && CM_SPenPlugin.Instance() != null) {
                 CM_SPenPlugin.Instance().goToSCanvas();
             }
         }
