@@ -255,7 +255,7 @@ public class LevelTests
 			Assert.Equal(CM_AppDataManager.RestartType.RESTART_FROM_LOSE, CM_AppDataManager.Instance().RestartLevel);
 			Assert.Equal(IDLE, Level.CurrentState);
 			Assert.Equal(vTrail.Count, Points().Count);
-			Assert.DoesNotContain("world_0_gatto_consumedsmell", Prefs(s));
+			Assert.Equal(float.MaxValue, PlayerPrefs.GetFloat("world_0_gatto_consumedsmell"));
 		}
 	}
 
@@ -373,7 +373,7 @@ public class LevelTests
 		}
 	}
 
-	// Nothing of the level is saved before a win; a worse win keeps the best smell and time.
+	// No result of the level is saved before a win (its consumed smell stays "not won"); a worse win keeps the best smell and time.
 	[Fact]
 	public void SavingHappensOnAWinAndKeepsTheBests()
 	{
@@ -381,7 +381,7 @@ public class LevelTests
 		{
 			Enter(s, "600 950");
 			s.Run(Play, "wait 2", Stop, "wait 0.5");
-			Assert.DoesNotContain("world_0_percorso_muri_", Prefs(s));
+			Assert.Equal(float.MaxValue, PlayerPrefs.GetFloat("world_0_percorso_muri_consumedsmell"));
 
 			Draw(s, Cheese, Mouse);
 			s.Run(Play, "wait 14", ScoreButton(CM_GUILayouts.GUIComponentNames.NAME_SCORE_RESET), "wait 4");

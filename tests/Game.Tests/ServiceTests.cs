@@ -94,6 +94,26 @@ public class ServiceTests
 		}
 	}
 
+	// A level's play and abandon counts are saved as they grow, so a restart keeps them; Skip books the abandon to the
+	// skipped level, not to the next one.
+	[Fact]
+	public void PlayAndAbandonCountsLastAndSkipBooksTheAbandonToTheSkippedLevel()
+	{
+		string strPrefs;
+		using(PlayerSession rSession = new PlayerSession())
+		{
+			strPrefs = rSession.PrefsPath;
+			RecordWins(0);
+			string strOut = rSession.Run(Join(MENU, LEVEL_1, new string[] { "key Escape", "wait 1", "click 570 282", "wait 3" }));
+			Assert.Contains("Flurry: logEvent world_00_level_00_stats {level_name=world_0_tut_traccia, play_clicks=0, stars_count=-1, level_time=-1, time_improved=false, stars_improved=false, abandon=true}", strOut);
+			Assert.Contains("Scene: world_0_tut_muri", strOut);
+		}
+		using(PlayerSession rSession = new PlayerSession(false, strPrefs))
+		{
+			Assert.Contains("world_00_level_00_session {level_name=world_0_tut_traccia, play_count=2, abandon_count=1}", rSession.Run(Join(MENU, LEVEL_1)));
+		}
+	}
+
 	[Fact]
 	public void KamcordRecordsTheRunAndTheShareButtonShowsItsView()
 	{

@@ -52,6 +52,8 @@ public class CM_FlurryPlugin : CM_BasePlugin
 	// other members
 	private	bool								m_bSessionStarted;
 	private string								m_strEventBaseName = string.Empty;
+	private int									m_iSessionWorld;
+	private int									m_iSessionLevel;
 	private int									m_iPlayTimesPerLevel;
 	
 	//====================================
@@ -143,10 +145,13 @@ public class CM_FlurryPlugin : CM_BasePlugin
 		{
 			// Configure event name
 			m_strEventBaseName = "world_" + CM_AppDataManager.Instance().CurrentWorld.ToString("D2") + "_level_" + CM_AppDataManager.Instance().CurrentLevel.ToString("D2");
+			m_iSessionWorld = CM_AppDataManager.Instance().CurrentWorld;
+			m_iSessionLevel = CM_AppDataManager.Instance().CurrentLevel;
 			string strLevelSessionEventName = m_strEventBaseName + m_strLevelSessionSuffix;
 			
 			// Update play counters
 			CM_AppDataManager.Instance().IncrementPlayCount(CM_AppDataManager.Instance().CurrentWorld, CM_AppDataManager.Instance().CurrentLevel);
+			CM_AppDataManager.Instance().SaveLevelsData();
 			
 			// Create parameters dictionary for level session
 			Dictionary<string, string> dictionaryLevelSessionParams = new Dictionary<string, string>();
@@ -230,11 +235,12 @@ public class CM_FlurryPlugin : CM_BasePlugin
 			string strStatsEventName = m_strEventBaseName + m_strStatsSuffix;
 			
 			// Update abandon counters
-			CM_AppDataManager.Instance().IncrementAbandonCount(CM_AppDataManager.Instance().CurrentWorld, CM_AppDataManager.Instance().CurrentLevel);
+			CM_AppDataManager.Instance().IncrementAbandonCount(m_iSessionWorld, m_iSessionLevel);
+			CM_AppDataManager.Instance().SaveLevelsData();
 			
 			// Create parameters dictionary for concluded level event
 			Dictionary<string, string> dictionaryStatsParams = new Dictionary<string, string>();
-			dictionaryStatsParams.Add(m_strLevelName, CM_SceneData.m_WorldsLevelsData[CM_AppDataManager.Instance().CurrentWorld][CM_AppDataManager.Instance().CurrentLevel].m_eLevelName.ToString());
+			dictionaryStatsParams.Add(m_strLevelName, CM_SceneData.m_WorldsLevelsData[m_iSessionWorld][m_iSessionLevel].m_eLevelName.ToString());
 			dictionaryStatsParams.Add(m_strPlayClicks, m_iPlayTimesPerLevel.ToString());
 			dictionaryStatsParams.Add(m_strStarsCount, "-1");
 			dictionaryStatsParams.Add(m_strLevelTime, "-1");
