@@ -46,12 +46,18 @@ public static class LevelScene
 	public static readonly Vector2[] TopWallCells = { new Vector2(2, 2), new Vector2(3, 2), new Vector2(4, 2) };
 	public static readonly Vector2[] LeftWallCells = { new Vector2(2, 4), new Vector2(4, 4) };
 
+	// The board being built: the trace tutorial's sample trails (CM_LevelTutorial_W1L3) run along column 4 from the
+	// cheese in row 9 to the mouse in row 1, at about x = 1 from y = -8 to 8, so its level's grid starts at (-8, 11);
+	// 14 rows, as the edit camera's size follows the rows count and shows rows 0-9 at 14.
+	static Vector3 m_svOrigin = GridOrigin;
+	static int m_siRows = ROWS;
+
 	static readonly float[] m_svFanAngles = { 180f, 0f };
 	static readonly Quaternion m_sqCameraRotation = Quaternion.Euler(0f, 0f, -90f);
 
 	public static Vector3 CellCenter(int iCol, int iRow)
 	{
-		return GridOrigin + new Vector3(2f * iCol + 1f, -2f * iRow - 1f, 0f);
+		return m_svOrigin + new Vector3(2f * iCol + 1f, -2f * iRow - 1f, 0f);
 	}
 
 	public static Vector3 CellCenter(Vector2 vCell)
@@ -115,6 +121,10 @@ public static class LevelScene
 		int iRats = Count(vWords, "ratto", "ratti");
 		bool bWalls = Array.Exists(vWords, s => s == "muri" || s == "muro" || s == "maze");
 		CM_Utils.DirectionLabels eRatWander = Array.IndexOf(vWords, "wandering") >= 0 ? CM_Utils.DirectionLabels.DIR_WEST : CM_Utils.DirectionLabels.DIR_NONE;
+		bool bTrace = strName == LevelName.world_0_tut_odore_forte.ToString();
+		m_svOrigin = bTrace ? new Vector3(-8f, 11f, 0f) : GridOrigin;
+		m_siRows = bTrace ? 14 : ROWS;
+		Vector2 vMouse = bTrace ? new Vector2(4, 1) : MouseCell, vCheese = bTrace ? new Vector2(4, 9) : CheeseCell;
 
 		// Prefab templates: under an inactive root, so neither Find nor the wake-up sees them.
 		GameObject rPrefabs = Scenes.PrefabRoot("LevelPrefabs").gameObject;
@@ -143,11 +153,11 @@ public static class LevelScene
 		Sound(rLevel, CM_Utils.m_sdictSoundNames[CM_Utils.SFXId.SFX_DRAWING_WRONG_TOUCH]);
 
 		BuildLabyrinth(bWalls);
-		BuildCameras();
+		BuildCameras(vMouse);
 
 		// Static objects, then the agents (after CM_CameraManager, whose list their CM_WeightedTarget joins).
 		GameObject rObjects = new GameObject(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_OBJECTS]);
-		Node(rObjects, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_GOAL], CheeseCell, 0f).AddComponent<MeshRenderer>();
+		Node(rObjects, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_GOAL], vCheese, 0f).AddComponent<MeshRenderer>();
 		CM_Button.Channel[] vDoorChannels = { CM_Button.Channel.CHANNEL_RED, CM_Button.Channel.CHANNEL_BLUE };
 		CM_Button.Channel eFanChannel = iDoors > 0 ? CM_Button.Channel.CHANNEL_GREEN : CM_Button.Channel.CHANNEL_RED;
 		for(int i = 0; i < iButtons; ++i)
@@ -164,7 +174,7 @@ public static class LevelScene
 		}
 
 		GameObject rAgents = new GameObject(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_AI_NODE]);
-		Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_MOUSE], MouseCell, CM_Rodent.RodentType.RODTYPE_MOUSE);
+		Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_MOUSE], vMouse, CM_Rodent.RodentType.RODTYPE_MOUSE);
 		for(int i = 0; i < iRats; ++i)
 		{
 			Rodent(rAgents, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RAT] + (i + 1), RatCells[i], CM_Rodent.RodentType.RODTYPE_RAT, eRatWander);
@@ -193,11 +203,11 @@ public static class LevelScene
 	static void BuildLabyrinth(bool bWalls)
 	{
 		GameObject rLabyrinth = new GameObject(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_LABYRINTH_NODE]);
-		rLabyrinth.transform.position = GridOrigin;
+		rLabyrinth.transform.position = m_svOrigin;
 		CM_WorldDescriptor rGrid = rLabyrinth.AddComponent<CM_WorldDescriptor>();
-		rGrid.m_iRowsCount = ROWS;
+		rGrid.m_iRowsCount = m_siRows;
 		rGrid.m_iColumnsCount = COLUMNS;
-		for(int iRow = 0; iRow < ROWS; ++iRow)
+		for(int iRow = 0; iRow < m_siRows; ++iRow)
 		{
 			for(int iCol = 0; iCol < COLUMNS; ++iCol)
 			{
@@ -224,7 +234,7 @@ public static class LevelScene
 	}
 
 	// "Tall" (portrait) and "Wide" (landscape) camera sets, turned so that the screen's up is the grid's +x.
-	static void BuildCameras()
+	static void BuildCameras(Vector2 vMouse)
 	{
 		GameObject rCameras = new GameObject(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_CAMERA_NODE]);
 		rCameras.AddComponent<CM_CameraManager>();
@@ -235,7 +245,7 @@ public static class LevelScene
 			LevelCamera(rSet, CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_PANCAMERA, false, new Vector3(0f, 0f, -16f));
 			LevelCamera(rSet, CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_TVCAMERA, false, new Vector3(0f, 0f, -16f));
 		}
-		LevelCamera(rCameras, CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_INTROCAMERA, false, CellCenter(MouseCell) + new Vector3(0f, 0f, -8f));
+		LevelCamera(rCameras, CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_INTROCAMERA, false, CellCenter(vMouse) + new Vector3(0f, 0f, -8f));
 	}
 
 	static void LevelCamera(GameObject rParent, CM_Utils.StringLabel eName, bool bOrthographic, Vector3 vPosition)

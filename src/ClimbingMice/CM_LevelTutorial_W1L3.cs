@@ -689,7 +689,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
     {
         if (m_rHintMenu.Enable == false)
         {
-            if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_SPEN)
+            if (CM_GameConfig.Instance().PlatformFamily == CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD)
             {
                 NextState = (int)States.STATE_DRAW_STRONG_LINE;
             }

@@ -429,17 +429,21 @@ public class HudTests
 		}
 	}
 
-	// The sample trail of this tutorial runs along column 4 of rows 1-9: the player's board (8 rows) cannot hold it,
-	// so the tutorial stays in its drawing step with Play disabled.
+	// Level 19: the trace tutorial's board; the trail drawn along its sample (column 4, from the cheese in row 9 to the
+	// mouse in row 1) is approved, Play lights up and the mouse wins.
 	[Fact]
-	public void TraceTutorialLevelRunsTheTraceTutorial()
+	public void TraceTutorialApprovesTheTrailAlongItsSampleAndTheMouseWins()
 	{
 		try
 		{
 			using(PlayerSession s = TraceLevel("click 200 590"))
 			{
-				Assert.IsType<CM_LevelTutorial_W1L3>(Level.TutorialDirector);
-				Assert.Contains("hud_play_disabled", s.Run(TRAIL, "wait 2", "screen"));
+				Vector3 vCheese = LevelScene.ScreenPoint(new Vector2(4, 9)), vMouse = LevelScene.ScreenPoint(new Vector2(4, 1));
+				string strScreen = s.Run(string.Format("drag {0:0} {1:0} {2:0} {3:0}", vCheese.x, vCheese.y, vMouse.x, vMouse.y), "wait 3", "screen");
+				Assert.Contains("hud_play_unpressed", strScreen);
+				string strOut = s.Run(PLAY, "wait 15");
+				Assert.Contains("Social.ReportScore(", strOut);
+				Assert.Contains("{level_name=world_0_tut_odore_forte, play_clicks=1, stars_count=3", strOut);
 			}
 		}
 		finally
