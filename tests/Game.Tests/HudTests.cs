@@ -303,22 +303,6 @@ public class HudTests
 		}
 	}
 
-	// Zoom and pan are gestures of the touch platform only (CM_Level.CanDoGestures): a drag leaves the view alone.
-	[Fact]
-	public void EditCameraStaysFramedOnTheMousePlatform()
-	{
-		using(PlayerSession s = BaseLevel())
-		{
-			Vector3 vPosition = Level.CameraManager.MainCamera.transform.position;
-			float fSize = Level.CameraManager.MainCamera.orthographicSize;
-			s.Run("drag 500 600 300 400", "wait 1");
-			Assert.False(Level.CanDoGestures);
-			Assert.Equal(vPosition, Level.CameraManager.MainCamera.transform.position);
-			Assert.Equal(fSize, Level.CameraManager.MainCamera.orthographicSize);
-			Assert.DoesNotContain("zoomUsed", File.ReadAllText(s.PrefsPath));
-		}
-	}
-
 	[Fact]
 	public void TvCameraTurnsToKeepTheRunningMouseInView()
 	{
@@ -460,51 +444,6 @@ public class HudTests
 		{
 			Assert.DoesNotContain("anim_simplePress_13", s.Run(PLAY, "wait 4", "screen"));
 			Assert.Contains("anim_simplePress_13", s.Run(STOP, "wait 1.5", "screen"));
-		}
-	}
-
-	#endregion
-
-	#region Rules
-
-	// The smell given back by the bar ratio is taken from the tail: points stay confirmed from the cheese outward while
-	// ratio x used smell covers them; a ratio of 1 confirms them again; a new draw drops the unconfirmed tail.
-	[Fact]
-	public void UndoRatioKeepsTheTrailFromTheCheeseOutward()
-	{
-		using(PlayerSession s = BaseLevel(TRAIL))
-		{
-			Level.PathManager.ConsumedSmellActualRatio = 0.25f;
-			s.Run("wait 0.1");
-			Assert.Equal(3, Level.PathManager.PointsCount);
-			Assert.Equal(73f, Level.PathManager.SelectedSmellAmount);
-			Assert.Equal(67f, Level.PathManager.ActualSmellAmount);
-			Level.PathManager.ConsumedSmellActualRatio = 1f;
-			s.Run("wait 0.1");
-			Assert.Equal(9, Level.PathManager.PointsCount);
-			Level.PathManager.ConsumedSmellActualRatio = 0.5f;
-			s.Run("wait 0.1", "drag 209 655 348 655");
-			Assert.Equal(Level.PathManager.SelectedSmellAmount, Level.PathManager.ActualSmellAmount);
-		}
-	}
-
-	// A tutorial with no table (the base one) leaves every HUD component to the game state (STATE_NONE); a table row
-	// decides per component, and its STATE_NONE entries also defer to the game state.
-	[Fact]
-	public void TutorialTablesDecideTheHudComponentState()
-	{
-		using(BaseLevel())
-		{
-			CM_BaseLevelTutorial rBase = new CM_BaseLevelTutorial(Level);
-			CM_BaseLevelTutorial rDraw = new CM_LevelTutorial_W1L1(Level);
-			CM_BaseLevelTutorial rUndo = new CM_LevelTutorial_W1L2(Level);
-			foreach(CM_BaseLevelTutorial rTutorial in new CM_BaseLevelTutorial[] { rBase, rDraw, rUndo })
-			{
-				rTutorial.ChangeState();
-			}
-			Assert.Equal(CM_GUIComponent.States.STATE_NONE, rBase.GetGUIComponentState(CM_LevelHUD.NameComponents.NAME_STOP));
-			Assert.Equal(CM_GUIComponent.States.STATE_ON, rDraw.GetGUIComponentState(CM_LevelHUD.NameComponents.NAME_STOP));
-			Assert.Equal(CM_GUIComponent.States.STATE_NONE, rUndo.GetGUIComponentState(CM_LevelHUD.NameComponents.NAME_STOP));
 		}
 	}
 

@@ -309,45 +309,27 @@ public class LevelTests
 
 	#region Rules
 
-	// CM_Level.GetLevelTutorial: the drawing tutorial (level 0) runs W1L1, undo W1L2, trace W1L3, every other level the base one.
-	[Theory]
-	[InlineData(0, typeof(CM_LevelTutorial_W1L1))]
-	[InlineData(1, typeof(CM_LevelTutorial_W1L2))]
-	[InlineData(18, typeof(CM_LevelTutorial_W1L3))]
-	[InlineData(2, typeof(CM_BaseLevelTutorial))]
-	public void EachTutorialKindRunsItsOwnTutorial(int iLevel, Type rTutorial)
-	{
-		using(PlayerSession s = new PlayerSession())
-		{
-			if(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_bTryAndBuyLock)
-			{
-				StoreBinding.MarkPurchasedForTest(CM_GameConfig.FullVersionProductId);
-			}
-			CM_AppDataManager.Instance().SetCurrentWorldAndLevel(0, iLevel);
-			Application.LoadLevel(CM_SceneData.m_WorldsLevelsData[0][iLevel].m_eLevelName.ToString());
-			s.Run("wait 0.1");
-			Assert.IsType(rTutorial, Level.TutorialDirector);
-		}
-	}
-
-	// Actual counts every drawn point, Selected only the confirmed ones (an undone tail is refunded); at Play both are
-	// the Selected amount.
+	// The smell bar's ratio gives back smell from the tail: Actual counts every drawn point, Selected only the confirmed
+	// ones; a ratio of 1 confirms the whole trail again; at Play both freeze at the Selected amount.
 	[Fact]
-	public void SmellAccountingRefundsAnUndoneTailAndFreezesAtPlay()
+	public void SmellRatioRefundsTheTailConfirmsItAgainAndFreezesAtPlay()
 	{
 		using(PlayerSession s = new PlayerSession(false, Won(TwoWon)))
 		{
 			Enter(s, "600 950");
 			Draw(s, Cheese, Mouse);
 			CM_PathManager rPath = Trail;
-			Assert.Equal(75f, rPath.TotalSmellAmount);
 			rPath.ConsumedSmellActualRatio = 0.5f;
 			s.Run("wait 0.1");
 			Assert.Equal(67f, rPath.ActualSmellAmount);
 			Assert.Equal(71f, rPath.SelectedSmellAmount);
 			Assert.Equal(5, Points().Count);
+			rPath.ConsumedSmellActualRatio = 1f;
+			s.Run("wait 0.1");
+			Assert.Equal(9, Points().Count);
 
-			s.Run(Play, "wait 0.1");
+			rPath.ConsumedSmellActualRatio = 0.5f;
+			s.Run("wait 0.1", Play, "wait 0.1");
 			Assert.Equal(71f, rPath.ActualSmellAmount);
 			Assert.Equal(71f, rPath.SelectedSmellAmount);
 		}

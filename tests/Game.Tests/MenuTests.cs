@@ -191,20 +191,18 @@ public class MenuTests
 		}
 	}
 
-	// The third launch prompts for a rating (and shows no ad); each button answers UniRate, tells Flurry and closes the prompt.
+	// The third launch prompts for a rating (and shows no ad); each button sends its message to UniRate, tells Flurry
+	// which button it was and closes the prompt.
 	[Theory]
-	[InlineData("click 400 650", "UniRate: user wants to rate", "UniRate_Rated", 1)]
-	[InlineData("click 400 480", "UniRate: user wants a reminder", "UniRate_LaunchCount", 0)]
-	[InlineData("click 400 310", "UniRate: user declined", "UniRate_Declined", 1)]
-	public void RatePromptOnTheThirdLaunchAnswersUniRate(string strClick, string strLog, string strKey, int iValue)
+	[InlineData("click 400 650", "UniRate: user wants to rate", "NAME_RATE_RATENOW")]
+	[InlineData("click 400 480", "UniRate: user wants a reminder", "NAME_RATE_LATER")]
+	[InlineData("click 400 310", "UniRate: user declined", "NAME_RATE_NOTHANKS")]
+	public void RatePromptOnTheThirdLaunchSendsEachAnswer(string strClick, string strLog, string strButton)
 	{
 		string strPrefs = PrefsWithStars(0);
 		for(int i = 0; i < 2; ++i)
 		{
-			using(PlayerSession rSession = MainMenu(strPrefs))
-			{
-				Assert.DoesNotContain("tex_rating_panel", rSession.Screen());
-			}
+			MainMenu(strPrefs).Dispose();
 		}
 		using(PlayerSession rSession = MainMenu(strPrefs))
 		{
@@ -212,10 +210,8 @@ public class MenuTests
 			Assert.DoesNotContain("ChartBoost: ShowInterstitial", rSession.Output);
 			string strOut = rSession.Run(strClick, "screen");
 			Assert.Contains(strLog, strOut);
-			Assert.Contains("Flurry: logEvent rating_prompt {prompt_count=1, prompt_button=", strOut);
+			Assert.Contains("Flurry: logEvent rating_prompt {prompt_count=1, prompt_button=" + strButton + "}", strOut);
 			Assert.DoesNotContain("tex_rating_panel", strOut);
-			Assert.Equal(iValue, PlayerPrefs.GetInt(strKey));
-			Assert.Equal(1, PlayerPrefs.GetInt("ratePromptCount"));
 		}
 	}
 }

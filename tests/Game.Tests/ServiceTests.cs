@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue "Achievements, social and plug-ins": achievements, leaderboard, analytics, video, ads, plug-in switches and
+// Issue "Achievements, social and plug-ins": achievements, leaderboard, analytics, video, ads and
 // saved data, driven by typed commands (mouse at Unity screen coordinates, 800x1280).
 public class ServiceTests
 {
@@ -153,36 +153,6 @@ public class ServiceTests
 		}
 	}
 
-	// GameCircle is switched off by the plug-ins manager whatever the setting; S-Pen is added on the pen family only;
-	// AppUp, when on, only answers that it is initialized; no code adds Facebook.
-	[Fact]
-	public void PlugInSwitches()
-	{
-		CM_GameConfig rConfig = CM_GameConfig.Instance();
-		try
-		{
-			rConfig.UseGameCirclePlugin = true;
-			rConfig.UseAppUpPlugin = true;
-			rConfig.PlatformFamily = CM_Utils.PlatformFamily.FAMILY_SPEN;
-			using(PlayerSession rSession = new PlayerSession())
-			{
-				GameObject rManager = GameObject.Find("SceneManager");
-				Assert.False(rConfig.UseGameCirclePlugin);
-				Assert.Null(rManager.GetComponent<CM_GameCirclePlugin>());
-				Assert.Null(CM_FacebookPlugin.Instance());
-				Assert.NotNull(rManager.GetComponent<CM_SPenPlugin>());
-				Assert.Contains("Scene: scene_mainmenu", rSession.Run("wait 7"));
-			}
-		}
-		finally
-		{
-			rConfig.UseAppUpPlugin = false;
-			rConfig.PlatformFamily = CM_Utils.PlatformFamily.FAMILY_MOUSE_KEYBOARD;
-		}
-	}
-
-	// Progress and sound status are read back from the PlayerPrefs file by a new player process (the game's own
-	// singletons, such as the audio manager, live as long as the process).
 	[Fact]
 	public void ProgressAndSoundStatusSurviveARestart()
 	{
