@@ -6,8 +6,6 @@ using UnityEngine;
 // animation on its current frame.
 public class CM_GUITexture
 {
-	private static readonly Vector2 m_svPlaceholderSize = new Vector2 ( 64.0f, 64.0f );
-
 	private TextureInfo[] m_aTextureInfo;
 
 	private int m_iFrameRate;
@@ -196,24 +194,10 @@ public class CM_GUITexture
 		get { return m_aTextureInfo[ m_iCurrentFrame ]; }
 	}
 
-	// Atlas data through CM_TextureManager; without art, a blank texture named after the sprite keeps layouts and draws going.
+	// Atlas data through CM_TextureManager.
 	private static TextureInfo LoadFrame ( string strFrameName )
 	{
-		TextureInfo rTextureInfo = CM_TextureManager.Instance.GetTextureInfo ( strFrameName );
-
-		if ( rTextureInfo == null )
-		{
-			Texture2D rPlaceholder = new Texture2D ( ( int ) m_svPlaceholderSize.x, ( int ) m_svPlaceholderSize.y );
-			rPlaceholder.name = strFrameName;
-
-			rTextureInfo = new TextureInfo ();
-			rTextureInfo.m_rTextureAtlas = rPlaceholder;
-			rTextureInfo.m_rectNormalizedFrame = new Rect ( 0.0f, 0.0f, 1.0f, 1.0f );
-			rTextureInfo.m_rectSpriteSourceSize = new Rect ( 0.0f, 0.0f, m_svPlaceholderSize.x * CM_Utils.ScaleFactor, m_svPlaceholderSize.y * CM_Utils.ScaleFactor );
-			rTextureInfo.m_vOriginalSize = new Vector2 ( rTextureInfo.m_rectSpriteSourceSize.width, rTextureInfo.m_rectSpriteSourceSize.height );
-		}
-
-		return rTextureInfo;
+		return CM_TextureManager.Instance.GetTextureInfo ( strFrameName );
 	}// !LoadFrame()
 	#endregion
 }

@@ -6,16 +6,10 @@ public partial class CM_CameraManager : CM_LevelObject
 	#region AABB
 		/// <summary>
 		/// Calculates the axis aligned box (on the level plane, z = 0) holding the positions of all the CM_WeightedTarget
-		/// in the list, and returns its center. With no target the box and its center are the origin.
+		/// in the list, and returns its center. With no target the box stays empty (min above max) and its center is the origin.
 		/// </summary>
 		private Vector3 CalcAABBTargetCenter(ref List<CM_WeightedTarget> arrTagets, out Vector3 vMin, out Vector3 vMax)
 		{
-			if ( arrTagets.Count == 0 ) {
-				vMin = Vector3.zero;
-				vMax = Vector3.zero;
-				return Vector3.zero;
-			}
-			
 			vMin = new Vector3(float.MaxValue,float.MaxValue,0.0f);
 			vMax = new Vector3(float.MinValue,float.MinValue,0.0f);
 			
