@@ -1,26 +1,11 @@
-// Stand-in for UnityEngine.YieldInstruction and its kinds (WaitForSeconds, WaitForFixedUpdate, WaitForEndOfFrame,
-// Coroutine, AsyncOperation). A Coroutine steps its IEnumerator when what it waits for is over; EngineLoop drives it.
+// Stand-in for UnityEngine.YieldInstruction and its kinds (Coroutine, AsyncOperation). A Coroutine steps its IEnumerator
+// when what it waits for is over (the next frame, another coroutine, a scene load); EngineLoop drives it.
 using System;
 using System.Collections;
 
 namespace UnityEngine
 {
 	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float m_fSeconds;
-
-		public WaitForSeconds(float seconds) { m_fSeconds = seconds; }
-	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
 	{
 	}
 
@@ -39,7 +24,6 @@ namespace UnityEngine
 		internal readonly IEnumerator m_rRoutine;
 		internal bool m_bDone;
 		internal object m_rWait;
-		internal double m_dResumeAt;
 		internal int m_iYieldFrame;
 		internal Coroutine m_rWaiter;
 
@@ -54,10 +38,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_bDone || m_iYieldFrame >= Time.frameCount || m_rWait is WaitForFixedUpdate || m_rWait is WaitForEndOfFrame)
+				if (m_bDone || m_iYieldFrame >= Time.frameCount)
 					return false;
-				if (m_rWait is WaitForSeconds)
-					return Time.s_dTime + 1e-5 >= m_dResumeAt;
 				if (m_rWait is Coroutine)
 					return ((Coroutine)m_rWait).m_bDone;
 				if (m_rWait is AsyncOperation)
@@ -92,9 +74,7 @@ namespace UnityEngine
 				}
 				m_rWait = m_rRoutine.Current;
 				m_iYieldFrame = Time.frameCount;
-				if (m_rWait is WaitForSeconds)
-					m_dResumeAt = Time.Now + ((WaitForSeconds)m_rWait).m_fSeconds;
-				else if (m_rWait is IEnumerator)
+				if (m_rWait is IEnumerator)
 					m_rWait = m_rOwner.StartCoroutine((IEnumerator)m_rWait);
 				Coroutine rChild = m_rWait as Coroutine;
 				if (rChild == null || !rChild.m_bDone)

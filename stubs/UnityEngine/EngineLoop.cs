@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: keeps every GameObject and script, calls the messages (Awake, OnEnable, Start,
-// FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy...) by name, runs coroutines and invokes, applies
+// FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy...) by name, runs coroutines, applies
 // Destroy and scene loads at the end of the frame. The player and the tests drive it: Step/Run, LoadScene, Reset.
 using System;
 using System.Collections;
@@ -104,7 +104,6 @@ namespace UnityEngine
 				Time.s_bInFixed = true;
 				RunStarts();
 				CallAll("FixedUpdate");
-				ResumeWaiting(typeof(WaitForFixedUpdate));
 				Time.s_bInFixed = false;
 			}
 			RunStarts();
@@ -118,7 +117,6 @@ namespace UnityEngine
 			GUIPass(EventType.Layout);
 			GUIPass(EventType.Repaint);
 			Event.current = null;
-			ResumeWaiting(typeof(WaitForEndOfFrame));
 			s_vCoroutines.RemoveAll(co => co.m_bDone);
 			s_bInStep = false;
 			EndOfFrame();
@@ -365,13 +363,6 @@ namespace UnityEngine
 			GUI.BeginFrame();
 			CallAll("OnGUI");
 			GUI.EndFrame();
-		}
-
-		static void ResumeWaiting(Type waitType)
-		{
-			foreach (Coroutine co in s_vCoroutines.ToArray())
-				if (!co.m_bDone && co.m_rWait != null && co.m_rWait.GetType() == waitType)
-					co.Resume();
 		}
 
 		static void EndOfFrame()
