@@ -6,10 +6,7 @@ public class Kamcord : MonoBehaviour
 {
 	public enum YouTubeVideoCategory
 	{
-		Entertainment,
-		Games,
-		Education,
-		Comedy
+		Games
 	}
 
 	private static bool s_bRecording = false;

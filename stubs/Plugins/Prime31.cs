@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 plug-in pieces the game uses: P31Error (the error type of the Facebook
-// plug-in callbacks) and the MiniJSON string extension that reads the texture atlas descriptions.
+// plug-in callbacks, never raised here) and the MiniJSON string extension that reads the texture atlas descriptions.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -7,17 +7,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		public string message;
-
-		public P31Error(string message)
-		{
-			this.message = message;
-		}
-
-		public override string ToString()
-		{
-			return message;
-		}
 	}
 }
 

@@ -7,9 +7,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		string userName { get; }
-		string id { get; }
-		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}
 
@@ -18,17 +15,10 @@ namespace UnityEngine.SocialPlatforms
 		string id { get; set; }
 		double percentCompleted { get; set; }
 		bool completed { get; }
-		bool hidden { get; }
-		DateTime lastReportedDate { get; }
-		void ReportProgress(Action<bool> callback);
 	}
 
 	internal class LocalUser : ILocalUser
 	{
-		public string userName { get { return ""; } }
-		public string id { get { return "0"; } }
-		public bool authenticated { get { return false; } }
-
 		public void Authenticate(Action<bool> callback)
 		{
 			if (callback != null)
@@ -80,11 +70,6 @@ namespace UnityEngine
 		public static void ShowAchievementsUI()
 		{
 			Debug.Log("Social.ShowAchievementsUI: not signed in");
-		}
-
-		public static void ShowLeaderboardUI()
-		{
-			Debug.Log("Social.ShowLeaderboardUI: not signed in");
 		}
 	}
 }
