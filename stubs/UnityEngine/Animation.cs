@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
 		PingPong = 4,
 		ClampForever = 8
@@ -39,7 +38,6 @@ namespace UnityEngine
 			this.clip = clip;
 			this.name = name;
 			wrapMode = clip.wrapMode;
-			weight = 1f;
 			m_bPlaceholder = placeholder;
 		}
 
@@ -51,7 +49,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public string name { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public float weight { get; set; }
 		public float length { get { return clip.length; } }
 
 		public float time
@@ -60,27 +57,10 @@ namespace UnityEngine
 			set { Sync(); m_fTime = value; }
 		}
 
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
-
 		public float speed
 		{
 			get { return m_fSpeed; }
 			set { Sync(); m_fSpeed = value; }
-		}
-
-		public bool enabled
-		{
-			get { Sync(); return m_bEnabled; }
-			set
-			{
-				Sync();
-				m_bEnabled = value;
-				m_fStamp = Time.time;
-			}
 		}
 
 		internal bool IsPlayingNow { get { return m_bEnabled; } }
@@ -200,19 +180,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation)
-		{
-			Play(animation);
-		}
-
 		public void CrossFade(string animation, float fadeLength)
 		{
 			Play(animation);
-		}
-
-		public AnimationState CrossFadeQueued(string animation)
-		{
-			return CrossFadeQueued(animation, 0.3f);
 		}
 
 		public AnimationState CrossFadeQueued(string animation, float fadeLength)

@@ -4,13 +4,8 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public enum SystemLanguage
@@ -26,8 +21,7 @@ namespace UnityEngine
 		Portuguese,
 		Russian,
 		Spanish,
-		Turkish,
-		Unknown
+		Turkish
 	}
 
 	public static class Application
@@ -35,7 +29,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get; internal set; } = "";
 
 		public static void LoadLevel(string name) { EngineLoop.RequestLoad(name, null); }

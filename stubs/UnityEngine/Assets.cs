@@ -43,11 +43,6 @@ namespace UnityEngine
 			return Load(path, GuessType(path));
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
-		}
-
 		// Same path and type give the same asset, as in Unity. No text asset exists: the only one the game asks for is a
 		// TexturePacker JSON atlas (CM_TextureManager.LoadTexture), which without one falls back to whole textures.
 		public static Object Load(string path, Type systemTypeInstance)

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
 
 		// Normalized viewport rect, clamped to the screen like Unity does.
 		public Rect rect

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component: something attached to a GameObject; forwards lookups to its GameObject.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -16,18 +14,11 @@ namespace UnityEngine
 		protected internal virtual void OnInstantiated() { }
 
 		public T GetComponent<T>() where T : Component { return m_rGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_rGameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return m_rGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_rGameObject.GetComponents<T>(); }
 
 		public void SendMessage(string methodName) { m_rGameObject.SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value) { m_rGameObject.SendMessage(methodName, value); }
 
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

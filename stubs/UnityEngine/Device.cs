@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.iPhone, iPhoneGeneration, DeviceOrientation and ScreenOrientation: the player is not an
-// iOS device, so the generation is Unknown.
+// Stand-in for UnityEngine.iPhone and iPhoneGeneration: the player is not an iOS device, so the generation is Unknown.
 namespace UnityEngine
 {
 	public enum iPhoneGeneration
@@ -18,15 +17,5 @@ namespace UnityEngine
 	public static class iPhone
 	{
 		public static iPhoneGeneration generation { get { return iPhoneGeneration.Unknown; } }
-	}
-
-	public enum DeviceOrientation
-	{
-		Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown
-	}
-
-	public enum ScreenOrientation
-	{
-		Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft
 	}
 }

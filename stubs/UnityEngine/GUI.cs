@@ -7,15 +7,12 @@ namespace UnityEngine
 {
 	public enum TextAnchor
 	{
-		UpperLeft, UpperCenter, UpperRight,
-		MiddleLeft, MiddleCenter, MiddleRight,
-		LowerLeft, LowerCenter, LowerRight
+		UpperLeft = 0, MiddleCenter = 4, MiddleRight = 5
 	}
 
 	public enum EventType
 	{
-		MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6,
-		Repaint = 7, Layout = 8, Ignore = 11, Used = 12
+		Repaint = 7, Layout = 8
 	}
 
 	public class Event
@@ -94,11 +91,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
-		{
-			DrawTexture(position, image);
-		}
-
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend)
 		{
 			DrawTexture(position, image);
 		}

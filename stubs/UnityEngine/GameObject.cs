@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject: name, tag, layer, active state, components, Find (active objects only),
-// SendMessage/BroadcastMessage and the Instantiate deep copy (children and components, references remapped).
+// SendMessage and the Instantiate deep copy (children and components, references remapped).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,12 +26,6 @@ namespace UnityEngine
 			m_rTransform = new Transform();
 			Attach(m_rTransform);
 			EngineLoop.Register(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		public Transform transform { get { return m_rTransform; } }
@@ -86,14 +80,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_vComponents)
-				if (c.GetType().Name == type)
-					return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> v = new List<T>();
@@ -130,8 +116,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
 		public void SendMessage(string methodName, object value)
 		{
 			if (!activeInHierarchy)
@@ -155,9 +139,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		#region Instantiate
 

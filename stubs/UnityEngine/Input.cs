@@ -43,7 +43,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return s_vMousePosition; } }
 		public static bool multiTouchEnabled { get; set; }
 		public static int touchCount { get { return 0; } }
-		public static Touch[] touches { get { return s_aNoTouches; } }
 
 		public static Touch GetTouch(int index) { return s_aNoTouches[index]; }
 

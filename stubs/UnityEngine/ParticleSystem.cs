@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool m_bPlaying;
-		bool m_bPaused;
 		float m_fElapsed;
 		float m_fStamp;
 
@@ -21,10 +20,8 @@ namespace UnityEngine
 			Sync();
 			if (!m_bPlaying)
 			{
-				if (!m_bPaused)
-					m_fElapsed = 0f;
+				m_fElapsed = 0f;
 				m_bPlaying = true;
-				m_bPaused = false;
 				m_fStamp = Time.time;
 			}
 		}
@@ -32,18 +29,7 @@ namespace UnityEngine
 		public void Stop()
 		{
 			m_bPlaying = false;
-			m_bPaused = false;
 			m_fElapsed = 0f;
-		}
-
-		public void Pause()
-		{
-			Sync();
-			if (m_bPlaying)
-			{
-				m_bPlaying = false;
-				m_bPaused = true;
-			}
 		}
 
 		public void Clear()

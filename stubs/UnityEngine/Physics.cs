@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, Physics, RaycastHit and LayerMask: ray casts against the enabled box
+// Stand-in for UnityEngine.Collider, BoxCollider, Physics and RaycastHit: ray casts against the enabled box
 // colliders of active objects (world box = axis-aligned box around the collider box moved by its transform).
 // No rigidbodies, no triggers.
 using System;
@@ -40,18 +40,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-	}
-
-	public struct LayerMask
-	{
-		public int value { get; set; }
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.value = intVal; return m; }
 	}
 
 	public static class Physics
@@ -65,19 +55,9 @@ namespace UnityEngine
 			return vHits.Length > 0;
 		}
 
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return RaycastAll(ray, distance, layerMask).Length > 0;
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(new Ray(origin, direction), distance, layerMask);
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -94,12 +74,10 @@ namespace UnityEngine
 				if (!rBox.enabled || (layerMask & (1 << rBox.gameObject.layer)) == 0)
 					continue;
 				float fEnter;
-				Vector3 vNormal;
-				if (HitBox(ray, rBox.bounds, out fEnter, out vNormal) && fEnter <= distance)
+				if (HitBox(ray, rBox.bounds, out fEnter) && fEnter <= distance)
 				{
 					RaycastHit rHit = new RaycastHit();
 					rHit.point = ray.GetPoint(fEnter);
-					rHit.normal = vNormal;
 					rHit.distance = fEnter;
 					rHit.collider = rBox;
 					vHits.Add(rHit);
@@ -109,11 +87,10 @@ namespace UnityEngine
 			return vHits.ToArray();
 		}
 
-		static bool HitBox(Ray ray, Bounds box, out float fEnter, out Vector3 vNormal)
+		static bool HitBox(Ray ray, Bounds box, out float fEnter)
 		{
 			fEnter = float.NegativeInfinity;
 			float fExit = float.PositiveInfinity;
-			vNormal = Vector3.zero;
 			Vector3 vMin = box.min, vMax = box.max, vOrigin = ray.origin, vDir = ray.direction;
 			for (int i = 0; i < 3; ++i)
 			{
@@ -130,11 +107,7 @@ namespace UnityEngine
 					float fSwap = fT1; fT1 = fT2; fT2 = fSwap;
 				}
 				if (fT1 > fEnter)
-				{
 					fEnter = fT1;
-					vNormal = Vector3.zero;
-					SetAxis(ref vNormal, i, fD > 0f ? -1f : 1f);
-				}
 				fExit = Math.Min(fExit, fT2);
 			}
 			return fEnter >= 0f && fEnter <= fExit;
@@ -143,11 +116,6 @@ namespace UnityEngine
 		static float Axis(Vector3 v, int i)
 		{
 			return i == 0 ? v.x : (i == 1 ? v.y : v.z);
-		}
-
-		static void SetAxis(ref Vector3 v, int i, float f)
-		{
-			if (i == 0) v.x = f; else if (i == 1) v.y = f; else v.z = f;
 		}
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { object o; return Values.TryGetValue(key, out o) && o is int ? (int)o : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { object o; return Values.TryGetValue(key, out o) && o is float ? (float)o : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { object o; return Values.TryGetValue(key, out o) && o is string ? (string)o : defaultValue; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }

@@ -1,13 +1,12 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer, Material, RenderSettings, LightmapData and LightmapSettings:
-// nothing is drawn; materials keep their values, visibility is a projection test against the enabled cameras.
+// nothing is drawn; materials keep their colors (texture offsets and scales are dropped), visibility is a projection
+// test against the enabled cameras.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Material : Object
 	{
-		Dictionary<string, Vector2> m_dictOffsets = new Dictionary<string, Vector2>();
-		Dictionary<string, Vector2> m_dictScales = new Dictionary<string, Vector2>();
 		Dictionary<string, Color> m_dictColors = new Dictionary<string, Color>();
 
 		public Material()
@@ -19,8 +18,6 @@ namespace UnityEngine
 		{
 			name = source.name;
 			mainTexture = source.mainTexture;
-			m_dictOffsets = new Dictionary<string, Vector2>(source.m_dictOffsets);
-			m_dictScales = new Dictionary<string, Vector2>(source.m_dictScales);
 			m_dictColors = new Dictionary<string, Color>(source.m_dictColors);
 		}
 
@@ -34,9 +31,8 @@ namespace UnityEngine
 
 		public void SetColor(string propertyName, Color color) { m_dictColors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return m_dictColors.TryGetValue(propertyName, out c) ? c : Color.clear; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_dictOffsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_dictOffsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_dictScales[propertyName] = scale; }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
+		public void SetTextureScale(string propertyName, Vector2 scale) { }
 	}
 
 	public class Renderer : Component
@@ -91,8 +87,6 @@ namespace UnityEngine
 			get { return materials[0]; }
 			set { sharedMaterial = value; m_vInstances = (Material[])m_vShared.Clone(); }
 		}
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		// Enabled, on an active object, and its position inside the view of an enabled camera.
 		public bool isVisible

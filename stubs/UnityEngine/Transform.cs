@@ -30,22 +30,11 @@ namespace UnityEngine
 			set { m_qLocalRotation = Quaternion.Normalized((object)m_rParent == null ? value : Quaternion.Inverse(m_rParent.rotation) * value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
 		public Vector3 lossyScale { get { return (object)m_rParent == null ? m_vLocalScale : Vector3.Scale(m_rParent.lossyScale, m_vLocalScale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(m_vLocalPosition, m_qLocalRotation, m_vLocalScale);
-				return (object)m_rParent == null ? m : m_rParent.localToWorldMatrix * m;
-			}
-		}
 
 		// Unity 4: setting the parent keeps the world pose.
 		public Transform parent
@@ -73,26 +62,6 @@ namespace UnityEngine
 		public Transform root { get { return (object)m_rParent == null ? this : m_rParent.root; } }
 		public int childCount { get { return m_vChildren.Count; } }
 		public Transform GetChild(int index) { return m_vChildren[index]; }
-
-		// Child by name, or by path "a/b"; inactive children included.
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string strPart in name.Split('/'))
-			{
-				Transform rNext = null;
-				foreach (Transform c in t.m_vChildren)
-					if (c.name == strPart)
-					{
-						rNext = c;
-						break;
-					}
-				if ((object)rNext == null)
-					return null;
-				t = rNext;
-			}
-			return t;
-		}
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
