@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Behaviour and UnityEngine.MonoBehaviour: the enabled flag (OnEnable/OnDisable on change),
-// coroutines and Invoke. The messages themselves (Awake, Start, Update...) are called by EngineLoop.
+// coroutines. The messages themselves (Awake, Start, Update...) are called by EngineLoop.
 using System.Collections;
 
 namespace UnityEngine
