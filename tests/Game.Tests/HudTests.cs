@@ -250,6 +250,12 @@ public class HudTests
 			Assert.False(Level.Pause);
 			s.Run("key Escape");
 			Assert.True(Level.Pause);
+			// one pad B closes the help only: the menu's Resume, bound to the same button, stays unfired
+			s.Run(HELP, "pad Win32_B", "wait 0.5");
+			Assert.DoesNotContain("balloon_image", s.Screen());
+			Assert.True(Level.Pause);
+			s.Run("pad Win32_B", "wait 0.5");
+			Assert.False(Level.Pause);
 		}
 	}
 

@@ -484,6 +484,7 @@ public class CM_PauseMenu : MonoBehaviour
 					case(MessageID.MSGID_PAUSE_HIDEHELP):					
 					{
 						m_bShowHelp = false;
+						CM_InputManager.SetGamepadButtonProcessed(CM_InputManager.GPButtonName.GB_BACK);
 						break;
 					}
 					case(MessageID.MSGID_PAUSE_SHOW_HELP_PREV):					
