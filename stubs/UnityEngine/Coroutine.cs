@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.YieldInstruction and its kinds (Coroutine, AsyncOperation). A Coroutine steps its IEnumerator
-// when what it waits for is over (the next frame, another coroutine, a scene load); EngineLoop drives it.
+// once a frame; EngineLoop drives it and the scene load.
 using System;
 using System.Collections;
 
@@ -23,9 +23,7 @@ namespace UnityEngine
 		internal readonly MonoBehaviour m_rOwner;
 		internal readonly IEnumerator m_rRoutine;
 		internal bool m_bDone;
-		internal object m_rWait;
 		internal int m_iYieldFrame;
-		internal Coroutine m_rWaiter;
 
 		internal Coroutine(MonoBehaviour rOwner, IEnumerator rRoutine)
 		{
@@ -33,64 +31,29 @@ namespace UnityEngine
 			m_rRoutine = rRoutine;
 		}
 
-		// True when the coroutine may go on in the per-frame coroutine pass.
+		// True when the coroutine may go on in the per-frame coroutine pass (the game only yields 0: the next frame).
 		internal bool Ready
 		{
-			get
-			{
-				if (m_bDone || m_iYieldFrame >= Time.frameCount)
-					return false;
-				if (m_rWait is Coroutine)
-					return ((Coroutine)m_rWait).m_bDone;
-				if (m_rWait is AsyncOperation)
-					return ((AsyncOperation)m_rWait).isDone;
-				return true;
-			}
+			get { return !m_bDone && m_iYieldFrame < Time.frameCount; }
 		}
 
 		internal void Resume()
 		{
-			while (!m_bDone)
+			if (!m_rOwner)
 			{
-				if (!m_rOwner)
-				{
-					Finish();
-					return;
-				}
-				bool bMore;
-				try
-				{
-					bMore = m_rRoutine.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-					bMore = false;
-				}
-				if (!bMore)
-				{
-					Finish();
-					return;
-				}
-				m_rWait = m_rRoutine.Current;
-				m_iYieldFrame = Time.frameCount;
-				if (m_rWait is IEnumerator)
-					m_rWait = m_rOwner.StartCoroutine((IEnumerator)m_rWait);
-				Coroutine rChild = m_rWait as Coroutine;
-				if (rChild == null || !rChild.m_bDone)
-				{
-					if (rChild != null)
-						rChild.m_rWaiter = this;
-					return;
-				}
+				m_bDone = true;
+				return;
 			}
-		}
-
-		void Finish()
-		{
-			m_bDone = true;
-			if (m_rWaiter != null && !m_rWaiter.m_bDone)
-				m_rWaiter.Resume();
+			try
+			{
+				m_bDone = !m_rRoutine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				m_bDone = true;
+			}
+			m_iYieldFrame = Time.frameCount;
 		}
 	}
 }

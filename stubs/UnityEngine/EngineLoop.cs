@@ -2,7 +2,6 @@
 // FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy...) by name, runs coroutines, applies
 // Destroy and scene loads at the end of the frame. The player and the tests drive it: Step/Run, LoadScene, Reset.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -342,9 +341,8 @@ namespace UnityEngine
 						continue;
 					mb.m_bStarted = true;
 					MethodInfo m = FindMessage(mb.GetType(), "Start");
-					IEnumerator routine = m == null ? null : Invoke(mb, m, null) as IEnumerator;
-					if (routine != null)
-						mb.StartCoroutine(routine);
+					if (m != null)
+						Invoke(mb, m, null);
 				}
 			}
 		}
