@@ -247,7 +247,7 @@ public class CM_Cat : CM_LevelObject
 			m_eLastMotionSet = CM_Utils.MotionSetId.MSID_CAT_JUMP;
 			m_rCatObject.animation.CrossFade(CM_Utils.m_sdictMotionSetNames[m_eLastMotionSet], CM_Utils.m_fAnimationBlendingTime);
 			float fJumpLength = m_rCatObject.animation[CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_CAT_JUMP]].length;
-			float fStompLength = m_rCatObject.animation[CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_CAT_JUMP]].length;
+			float fStompLength = m_rCatObject.animation[CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_CAT_STOMP]].length;
 			m_fJumpEndTime = Time.fixedTime + (fJumpLength - 0.4f);
 			m_fAttackEndTime = m_fJumpEndTime + (fStompLength - 0.4f - m_TestJump_DiffTimeLength);
 			m_rWeightedTarget.CurrentState = (int)States.STATE_ATTACK;
