@@ -510,7 +510,7 @@ public class CM_Rodent:CM_LevelObject
 		//ha raggiunto il punto corrente del cammino
 		if (eNextState == States.STATE_NONE)
         {
-            if (!CheckFreePath(m_rSmellPointToReach.AdjustedPoint, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_OBSTACLE]) &&
+            if (!CheckFreePath(m_rSmellPointToReach.AdjustedPoint, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_OBSTACLE]) ||
                 !CheckFreePath(m_rSmellPointToReach.AdjustedPoint, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_TAG_DOOR]))
             {
                 m_eConfusedStateReason = ConfusedStateReason.REASON_OBSTACLE;
