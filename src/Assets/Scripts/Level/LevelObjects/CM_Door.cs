@@ -220,7 +220,7 @@ public class CM_Door: CM_LevelObject
 	
 	public override void Update()
 	{
-		if(CurrentState != (int)States.STATE_IDLE)
+		if(CurrentState != (int)States.STATE_IDLE && m_eChannel != CM_Button.Channel.CHANNEL_NONE)
 		{
 			if(m_rDoorObject.animation.IsPlaying(CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_DOOR_CLOSE]) 
 				|| m_rDoorObject.animation.IsPlaying(CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_DOOR_OPEN]))
