@@ -116,7 +116,7 @@ public abstract class CM_IntMethod
 	
 	public void UpdateDelta(float fDeltaXVar)
 	{
-		Update( m_fCurrentXVar + fDeltaXVar );
+		Update( ((m_eOption == Options.OPT_LOOP) ? m_fStart : 0.0f) + m_fCurrentXVar + fDeltaXVar );
 	}
 
     protected abstract float CtrlValue(float fCurrentXVar);
