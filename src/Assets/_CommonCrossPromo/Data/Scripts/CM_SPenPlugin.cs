@@ -12,6 +12,7 @@ public class CM_SPenPlugin : CM_BasePlugin
 	//==============================
 	public void Awake()
 	{
+		m_rPluginReference = this;
 	}
 	
 	//----------------------------------------
