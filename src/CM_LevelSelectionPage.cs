@@ -545,7 +545,7 @@ public class CM_LevelSelectionPage : CM_Page
 		}
 		
 		// calcolo la stringa dei punti
-		string sPointsStringShadow = fPoints.ToString("C0"); 
+		string sPointsStringShadow = fPoints.ToString("C0", System.Globalization.CultureInfo.InvariantCulture); 
 		sPointsStringShadow = sPointsStringShadow.Substring(1);
 		sPointsStringShadow = sPointsStringShadow.Replace(",", ".");
 
