@@ -134,7 +134,7 @@ public class CM_FontManager
 			{
 				fDiff = Mathf.Abs((float)CM_Utils.ScreenHeight - info.Value.y);
 			}else{
-				fDiff = Mathf.Abs((float)CM_Utils.ScreenWidth - info.Value.x);
+				fDiff = Mathf.Abs((float)CM_Utils.ScreenWidth - info.Value.y);
 			}
 			
 			// Check platform string
