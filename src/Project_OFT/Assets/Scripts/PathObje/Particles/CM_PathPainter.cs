@@ -113,6 +113,18 @@ public class CM_PathPainter : CM_LevelObject
         m_fTimeBetweenParticles *= m_rGameLevel.WorldDescriptor.GetCurrentGridSizeRatio();
         m_fMaxShiftScale *= m_rGameLevel.WorldDescriptor.GetCurrentGridSizeRatio();
 
+        m_FloatingScaleInterpolator.SetInterpolationValues(
+            m_fMaxShiftScale,
+            m_fAmplitudeScaleA,
+            m_fAmplitudeScaleB,
+            m_fPeriodScaleA,
+            m_fPeriodScaleB,
+            m_fPhaseScaleA,
+            m_fPhaseScaleB,
+            m_fPhaseSpeedScaleA,
+            m_fPhaseSpeedScaleB,
+            false);
+
         m_fLastParticleTimestamp = float.MinValue;
 
         // Imposto tutti i particles come allocati.
