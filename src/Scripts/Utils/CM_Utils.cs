@@ -989,7 +989,7 @@ public class CM_Utils
     {
         float fDistance = 0f;
 
-        for(CM_SmellPoint rSmellPoint = rStartSmellPoint.Prev; rSmellPoint != null; rSmellPoint = rSmellPoint.Prev)
+        for(CM_SmellPoint rSmellPoint = rStartSmellPoint; rSmellPoint != null; rSmellPoint = rSmellPoint.Prev)
         {
             if(rSmellPoint.Prev != null)
             {
