@@ -50,7 +50,7 @@ public class CM_BaseCamera
 				
 				if(CM_GameConfig.Instance().UseAdMobPlugin) 
 				{
-					rCamera.rect = new Rect(0.0f, fScreenOffset + CM_Utils.LandscapeVerticalOffsetNormalized, 1.0f, 1.0f - fScreenOffset * CM_Utils.LandscapeHeightNormalized);
+					rCamera.rect = new Rect(0.0f, fScreenOffset + CM_Utils.LandscapeVerticalOffsetNormalized, 1.0f, 1.0f - fScreenOffset - CM_Utils.LandscapeVerticalOffsetNormalized);
 				}
 				else 
 				{
@@ -202,8 +202,9 @@ public class CM_BaseCamera
 		{
 			Vector3 vLocalSpace = vPoint - vNearPoint;
 			
-			vLocalSpace.x = Vector3.Dot(vLocalSpace,rCamera.transform.right);
-			vLocalSpace.y = Vector3.Dot(vLocalSpace,rCamera.transform.up);
+			Vector3 vOffset = vLocalSpace;
+			vLocalSpace.x = Vector3.Dot(vOffset,rCamera.transform.right);
+			vLocalSpace.y = Vector3.Dot(vOffset,rCamera.transform.up);
 			vLocalSpace.z = 0.0f;
 			
 			vTargetsAtZero.Add(vLocalSpace);
