@@ -93,7 +93,7 @@ public class CM_EditCamera : CM_BaseCamera
 	public float	CurrentSize
 	{
 		get { return m_rCamera.orthographicSize;	}
-		set { m_rCamera.orthographicSize = m_fEditSize;	}
+		set { m_rCamera.orthographicSize = value;	}
 	}
 	
 	//============================================================================
