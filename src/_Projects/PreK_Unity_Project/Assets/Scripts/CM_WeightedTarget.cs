@@ -57,7 +57,7 @@ public class CM_WeightedTarget
 	//============================================================================
 	public bool isVisible
 	{
-		get {	return m_rObjectRenderer.isVisible;}
+		get {	return m_rObjectRenderer != null && m_rObjectRenderer.isVisible;}
 	}
 	
 	//============================================================================
