@@ -931,7 +931,7 @@ public class CM_GameScoreGUI : MonoBehaviour
 			m_rScoreBackgroundTexture.UpdateAndDraw(m_vScoreBackgroundPos, false, false);
 			
 			float fValue = m_bSkip ? m_rScoreValueInterpolator.EndValue : m_rScoreValueInterpolator.CurrentValue;
-			m_strCurrentScore = fValue.ToString( "C0" );
+			m_strCurrentScore = fValue.ToString( "C0", System.Globalization.CultureInfo.InvariantCulture );
 			m_strCurrentScore = m_strCurrentScore.Substring (1);
 			m_strCurrentScore = m_strCurrentScore.Replace(",", ".");
 			GUI.Label(m_rectCurrentScoreShadow, m_strCurrentScore, m_currentScoreFontShadow);
