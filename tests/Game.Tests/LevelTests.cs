@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -195,6 +196,20 @@ public class LevelTests
 			Assert.Contains("i\tworld_0_tut_traccia_played\t1\n", strPrefs);
 			Assert.Contains("f\tworld_0_tut_traccia_consumedsmell\t8\n", strPrefs);
 			Assert.Contains("f\tworld_0_tut_traccia_personaltime\t2.6", strPrefs);
+
+			// A device culture that writes the currency symbol after the number keeps every digit, here and in the
+			// level page's total.
+			CultureInfo rCulture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Contains("Label \"630\"", s.Run("wait 0.1", "screen"));
+				Assert.Contains("Label \"630\"", s.Run(ScoreButton(CM_GUILayouts.GUIComponentNames.NAME_SCORE_MAINMENU), "wait 0.2", "screen"));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = rCulture;
+			}
 		}
 	}
 
