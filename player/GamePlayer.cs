@@ -15,7 +15,7 @@ public static class GamePlayer
 		get { return !EngineLoop.QuitRequested; }
 	}
 
-	// Builds scene_zero (the boot scene) and runs its first frame. prefsPath is the PlayerPrefs file.
+	// Builds scene_zero (the boot scene) and runs its first frame. strPrefsPath is the PlayerPrefs file.
 	public static void Boot(string strPrefsPath, bool bDebugBuild)
 	{
 		EngineLoop.Reset();

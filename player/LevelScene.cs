@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 // The level scenes (one plain board for every LevelName) and the pre-level feature cuts, built with the objects,
-// names, tags, layers and components the game looks up (shared/scenes-level.md sections 1 and 7). Build them through
-// EngineLoop.LoadScene / Application.LoadLevel: Awake then runs in creation order, Level first, as listed there.
+// names, tags, layers and components the game looks up. Build them through EngineLoop.LoadScene /
+// Application.LoadLevel: Awake then runs in creation order, Level first.
 //
 // Board: "Labyrinth", 6 columns x 8 rows of 2x2 cells, top-left corner at (-6, 8, 0); cell (col, row) has its
 // centre at (2col-5, 7-2row, 0); rows grow toward -y. Everything lies at z = 0. The edit camera of an 800x1280

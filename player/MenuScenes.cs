@@ -1,7 +1,6 @@
 using UnityEngine;
 
-// The boot, splash, intro and main menu scenes, with the objects, names and components the code looks up
-// (shared/scenes-menus.md section 2).
+// The boot, splash, intro and main menu scenes, with the objects, names and components the code looks up.
 public static class MenuScenes
 {
 	public const string SCENE_ZERO = "scene_zero";

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Builds the objects of a scene by name (no Unity scene file exists): the menus here, the levels in LevelScene.
+// Builds the objects of a scene by name (no Unity scene file exists): the menus in MenuScenes, the levels in LevelScene.
 public static class Scenes
 {
 	public static bool Build(string strSceneName)

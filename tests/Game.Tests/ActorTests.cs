@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue: the level actors (cats, dog, rats, buttons, doors, fans, walls) and the pre-level feature cuts, played on the
+// The level actors (cats, dog, rats, buttons, doors, fans, walls) and the pre-level feature cuts, played on the
 // player's level board (player/LevelScene.cs: cells are (column, row), trails are drawn from the cheese at 5,1).
 // Each test starts on a save with the earlier levels won (and, for a try-and-buy level, the full version marked bought by
 // the test) and selects its level as the level button does; drawing and HUD presses are typed commands.

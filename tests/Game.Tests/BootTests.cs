@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 4: the boot chain to the main menu.
+// The boot chain to the main menu.
 public class BootTests
 {
 	[Fact]

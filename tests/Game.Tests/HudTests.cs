@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue "HUD, pause menu, smell bar, cameras and tutorials": each job typed into the player on the 800x1280 portrait
+// HUD, pause menu, smell bar, cameras and tutorials: each job typed into the player on the 800x1280 portrait
 // screen (SF = 1). Button points (Unity screen coordinates) come from the portrait tables of CM_GUILayouts: centre =
 // position + (400, 640) in GUI coordinates, y flipped. Board cell (col, row) sits at (70 + 139 row, 238 + 139 col).
 public class HudTests

@@ -6,7 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue: a level from start to score: draw, play, win or lose, save (shared/scenes-level.md sections 1-5).
+// A level from start to score: draw, play, win or lose, save.
 public class LevelTests
 {
 	const int IDLE = (int)CM_Level.States.STATE_IDLE;

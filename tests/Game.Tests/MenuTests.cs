@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue "Main menu jobs": every main-menu job driven by typed commands (mouse at Unity screen coordinates, 800x1280).
+// Every main-menu job driven by typed commands (mouse at Unity screen coordinates, 800x1280).
 public class MenuTests
 {
 	private const string PLAY = "click 400 240", LEVEL_2 = "click 400 950", LEVEL_4 = "click 200 770", LEVEL_8 = "click 400 590";

@@ -6,8 +6,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue "Achievements, social and plug-ins": achievements, leaderboard, analytics, video, ads and
-// saved data, driven by typed commands (mouse at Unity screen coordinates, 800x1280).
+// Achievements, leaderboard, analytics, video, ads and saved data, driven by typed commands (mouse at Unity screen
+// coordinates, 800x1280).
 public class ServiceTests
 {
 	// Boot to the main page and press Play; on the level page, level 1 (its two help images need two clicks) or
