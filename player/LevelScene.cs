@@ -307,8 +307,7 @@ public static class LevelScene
 		rScript.m_fBodyRotationTime = 0.25f;
 		rScript.m_fHeadRotationTime = 0.25f;
 		rScript.m_eWishedWanderDirection = eWander;
-		GameObject rModel = Model(rRodent, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RODENT_OBJ]);
-		Children(rModel, bMouse ? "exp_joint3" : "exp_joint1", bMouse ? "exp_joint16" : "exp_joint11");
+		Children(Model(rRodent, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RODENT_OBJ]), bMouse ? "exp_joint3" : "exp_joint1", bMouse ? "exp_joint16" : "exp_joint11");
 		Particles(rRodent, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_RODENT_OBJ_BRAWL]);
 	}
 
@@ -340,15 +339,14 @@ public static class LevelScene
 		Sound(rScenario, CM_Utils.m_sdictMusicNames[CM_Utils.MusicId.MUSICID_JINGLE_WIN]);
 		Sound(rScenario, CM_Utils.m_sdictMusicNames[CM_Utils.MusicId.MUSICID_JINGLE_LOSE]);
 		Sound(rScenario, CM_Utils.m_sdictMusicNames[CM_Utils.MusicId.MUSICID_RESULTS]);
-		GameObject rMouseWin = Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINAL_CUT_MOUSEWIN]);
-		Animated(rMouseWin, "mouse@anim_mouse_win", CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_MOUSE_WIN]);
+		Animated(Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINAL_CUT_MOUSEWIN]), "mouse@anim_mouse_win", CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_MOUSE_WIN]);
 		Animated(Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINAL_CUT_MOUSELOSE]), "mouse@anim_mouse_lose", CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_MOUSE_CATCHED]);
 		Animated(Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINAL_CUT_RATWIN]), "rat@anim_rat_win", CM_Utils.m_sdictMotionSetNames[CM_Utils.MotionSetId.MSID_RAT_WIN]);
 		GameObject rCamera = Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINALCUT_MAINCAMERA]);
 		rCamera.tag = "MainCamera";
 		rCamera.transform.position = rScenario.transform.position + new Vector3(0f, 0f, -10f);
 		rCamera.AddComponent<Camera>();
-		for(int i = 1; i <= 3; ++i)
+		for(int i = 1; i <= CM_AppDataManager.m_iStarsPerLevel; ++i)
 		{
 			Scenes.Child(rScenario, CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_FINALCUT_STAR] + "_" + i).AddComponent<Animation>();
 		}
