@@ -217,7 +217,7 @@ public class CM_MainMenuHandler : MonoBehaviour
 	
 	public void OnGUI ()
 	{
-		GUI.depth = 50;
+		GUI.depth = (int)CM_Utils.GUIDepth.GUI_MAINMENUPAGE;
 
 		if (m_rCurrentPage != null)
 		{

@@ -455,7 +455,7 @@ public class CM_LevelHUD : MonoBehaviour
      */
     public void OnGUI()
     {
-        GUI.depth = 40;
+        GUI.depth = (int)CM_Utils.GUIDepth.GUI_HUD;
 
         CM_GUIComponent.States eCompName = GetComponentState( NameComponents.NAME_INGAMEMENU );
 

@@ -74,7 +74,7 @@ public class CM_LoadingScreen : MonoBehaviour
         if( m_rAsyncOperation != null ) 
         {
             // Draw the loading screen with alpha=1
-            GUI.depth = 10;
+            GUI.depth = (int)CM_Utils.GUIDepth.GUI_LOADING;
              // Set color to black for loading screen
             GUI.color = new Color( 0.0f, 0.0f, 0.0f, 1.0f );
             m_textLoadingScreenBackground.UpdateAndDrawWithCustomCoords( new Rect( m_vLoadingScreenPos.x, m_vLoadingScreenPos.y, CM_Utils.ScreenWidth, CM_Utils.LandscapeHeight ), 

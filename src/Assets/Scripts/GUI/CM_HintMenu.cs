@@ -87,7 +87,7 @@ public class CM_HintMenu
   {
     if ( Enable )
     {
-      GUI.depth = 30;
+      GUI.depth = (int)CM_Utils.GUIDepth.GUI_PAUSE;
 
       GUI.color = new Color( 1, 1, 1, 0.8f );
       m_rDimBackgroundTexture.UpdateAndDrawWithCustomCoords( m_fullscreenRect, new Rect( 0, 0, 1, 1 ), false, true );

@@ -829,7 +829,7 @@ public class CM_GameScoreGUI : MonoBehaviour
 	
 	public void OnGUI() 
 	{
-		GUI.depth = 20;
+		GUI.depth = (int)CM_Utils.GUIDepth.GUI_SCORE;
 		if (m_bShowGUIComponents)
 		{
 			// Check for Buttons
