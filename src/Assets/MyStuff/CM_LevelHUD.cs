@@ -274,7 +274,7 @@ public class CM_LevelHUD : MonoBehaviour
         m_bestTimeFont = CM_FontManager.Instance().GetFont( CM_FontManager.Fonts.FONT_HUD_BESTTIME, CM_FontManager.FontColor.FONTCOLOR_DARKBLUE, TextAnchor.MiddleCenter);        
         
         //Create HUD's components
-        m_vHUDComponents = new List< CM_GUIComponent >( 10 );
+        m_vHUDComponents = new List< CM_GUIComponent >( (int) NameComponents.NAME_COUNT );
         
         //Create pause button (always appear independently of HUD visibility)
         m_pauseButton = new CM_GUIButton( 

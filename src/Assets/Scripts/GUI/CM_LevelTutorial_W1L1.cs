@@ -110,7 +110,7 @@ public class CM_LevelTutorial_W1L1 : CM_BaseLevelTutorial
         NextState = (int)States.STATE_INTRO;        
 
         // HUD components status (this information will be used in the HUD)
-        m_mHUDComponentsStatus = new CM_GUIComponent.States[(int)States.STATE_COUNT, 10]
+        m_mHUDComponentsStatus = new CM_GUIComponent.States[(int)States.STATE_COUNT, (int)CM_LevelHUD.NameComponents.NAME_COUNT]
         {
 			// STATE_INTRO
 	        {
