@@ -457,9 +457,7 @@ public class CM_LevelHUD : MonoBehaviour
     {
         GUI.depth = (int)CM_Utils.GUIDepth.GUI_HUD;
 
-        CM_GUIComponent.States eCompName = GetComponentState( NameComponents.NAME_INGAMEMENU );
-
-        m_pauseButton.CurrentState = eCompName;
+        m_pauseButton.CurrentState = GetComponentState( NameComponents.NAME_INGAMEMENU );
         m_pauseButton.UpdateValue();
         
         if( m_pauseButton.CurrentValue == CM_GUIComponent.Values.VALUE_ACTIVE )
@@ -487,14 +485,14 @@ public class CM_LevelHUD : MonoBehaviour
         }
         
         // If it's not the end of the game, draw the HUD
-        bool bEndGame = true;
+        bool bDrawHUD = true;
         
         if( m_rGameLevel.CurrentState == (int) CM_Level.States.STATE_ENDLEVELCUT )
         {
-            bEndGame = false;
+            bDrawHUD = false;
         }
         
-        if( bEndGame )
+        if( bDrawHUD )
         {
             m_rBottomHUDbackgroundTexture.UpdateAndDrawWithCustomCoords( m_bottomHUDBGOutputRect, new Rect( 0.0f, 0.0f, 1.0f, 1.0f ), false );
            

@@ -298,12 +298,12 @@ public class CM_Dog : CM_LevelObject
 	{
 		if (m_vChangeStateRequest.Count > 0)
 		{
-			List<int> vSortedChangeStateRequests = new List<int>(m_vChangeStateRequest);
+			List<int> vChangeStateRequest = new List<int>(m_vChangeStateRequest);
 			m_vChangeStateRequest.Clear();
 			
 			bool bIdleFound = false;
 			
-			foreach (int iState in vSortedChangeStateRequests)
+			foreach (int iState in vChangeStateRequest)
 			{
 				if (iState == (int)States.STATE_IDLE)
 				{
@@ -317,9 +317,9 @@ public class CM_Dog : CM_LevelObject
 			}
 			else
 			{
-				NextState = vSortedChangeStateRequests[vSortedChangeStateRequests.Count - 1];
+				NextState = vChangeStateRequest[vChangeStateRequest.Count - 1];
 				
-				if (Debug.isDebugBuild && vSortedChangeStateRequests.Count > 1)
+				if (Debug.isDebugBuild && vChangeStateRequest.Count > 1)
 				{
 					Debug.LogWarning("ATTENZIONE " + this.name + " ha subito più di un cambio di stato nello stesso frame.");
 				}
