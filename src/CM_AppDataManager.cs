@@ -598,41 +598,41 @@ public class CM_AppDataManager
 	{
 		bool bNotLastLevel = true;
 		
-		int iLoop1WorldId  = iWorld;
-		int iLoop1LevelId  = iLevel;
+		int iNextWorldId  = iWorld;
+		int iNextLevelId  = iLevel;
 		
 		do
 		{
-			iLoop1LevelId++;
+			iNextLevelId++;
 		}
-		while((iLoop1LevelId < GetLevelsCount(iLoop1WorldId)) &&
-		      (CM_SceneData.m_WorldsLevelsData[iLoop1WorldId][iLoop1LevelId].m_LevelType == LevelType.TYPE_INVISIBLE)	);
+		while((iNextLevelId < GetLevelsCount(iNextWorldId)) &&
+		      (CM_SceneData.m_WorldsLevelsData[iNextWorldId][iNextLevelId].m_LevelType == LevelType.TYPE_INVISIBLE)	);
 
-		if(iLoop1LevelId >= GetLevelsCount(iLoop1WorldId))
+		if(iNextLevelId >= GetLevelsCount(iNextWorldId))
 		{
-			iLoop1WorldId = iLoop1WorldId + 1;
+			iNextWorldId = iNextWorldId + 1;
 						   
-			if(GetLevelsCount(iLoop1WorldId) == 0)
+			if(GetLevelsCount(iNextWorldId) == 0)
 			{
-				iLoop1LevelId = 0;
+				iNextLevelId = 0;
 				bNotLastLevel = false;
 			}
 			else
 			{
-				iLoop1LevelId = -1;
+				iNextLevelId = -1;
 				do
 				{
-					iLoop1LevelId++;
+					iNextLevelId++;
 				}
-				while((iLoop1LevelId < GetLevelsCount(iLoop1WorldId)) &&
-				      (CM_SceneData.m_WorldsLevelsData[iLoop1WorldId][iLoop1LevelId].m_LevelType == LevelType.TYPE_INVISIBLE)	);
+				while((iNextLevelId < GetLevelsCount(iNextWorldId)) &&
+				      (CM_SceneData.m_WorldsLevelsData[iNextWorldId][iNextLevelId].m_LevelType == LevelType.TYPE_INVISIBLE)	);
 			}
 		}
 		
 		if(bNotLastLevel)
 		{
-			iWorld = iLoop1WorldId;
-			iLevel = iLoop1LevelId;
+			iWorld = iNextWorldId;
+			iLevel = iNextLevelId;
 		}
 		
 		return bNotLastLevel;

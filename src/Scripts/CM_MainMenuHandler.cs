@@ -148,13 +148,13 @@ public class CM_MainMenuHandler : MonoBehaviour
 	
 	public void Start ()
 	{
-		CM_Page.MenuPages startFromA = m_eStartApplicationPage;
+		CM_Page.MenuPages eStartPage = m_eStartApplicationPage;
 		
 		GameObject rGameObject = GameObject.Find (CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_SCENEMANAGER]);
 		if (rGameObject != null)
 		{
 			CM_SceneManager rScene = rGameObject.GetComponent<CM_SceneManager>();
-			startFromA = (rScene.LastMessage == MessageID.MSGID_SCENE_BACK ? m_eFromGamePage : startFromA);
+			eStartPage = (rScene.LastMessage == MessageID.MSGID_SCENE_BACK ? m_eFromGamePage : eStartPage);
 		}
 		else if (Debug.isDebugBuild)
 		{
@@ -178,7 +178,7 @@ public class CM_MainMenuHandler : MonoBehaviour
 		m_rCurrentPage = null;
 		foreach (CM_Page rPage in m_vListOfPages)
 		{
-			if (rPage.PageId == startFromA)
+			if (rPage.PageId == eStartPage)
 			{
 				m_rCurrentPage = rPage;
 				m_rCurrentPage.Init(true);

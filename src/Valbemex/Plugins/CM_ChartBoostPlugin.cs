@@ -114,11 +114,11 @@ public class CM_ChartBoostPlugin : CM_BasePlugin
     /// <summary>
     /// Callback event for end interstitial.
     /// </summary>
-    /// <param name="strParam">String location.</param>
-    private void DidFinishInterstitialEvent(string strParam)
+    /// <param name="strLocation">String location.</param>
+    private void DidFinishInterstitialEvent(string strLocation)
     {
         if (Debug.isDebugBuild)
-            Debug.Log("CM_ChartBoostPlugin.DidFinishInterstitialEvent() -> " + strParam);
+            Debug.Log("CM_ChartBoostPlugin.DidFinishInterstitialEvent() -> " + strLocation);
     }// !DidFinishInterstitialEvent() strLocation
 
     /// <summary>

@@ -315,8 +315,8 @@ public class CM_EditCamera : CM_BaseCamera
 				}
 				else if(vTopLeft.y > vLevelTopLeftPoint.y) 
 				{
-					float fHorizontalOffset = bAddVerticalOffsets ? CM_WorldDescriptor.CellSize.y : 0.0f;
-					vBasePosition.y += vLevelTopLeftPoint.y - vTopLeft.y + fHorizontalOffset;
+					float fVerticalOffset = bAddVerticalOffsets ? CM_WorldDescriptor.CellSize.y : 0.0f;
+					vBasePosition.y += vLevelTopLeftPoint.y - vTopLeft.y + fVerticalOffset;
 				}
 			}
 			

@@ -87,8 +87,7 @@ public class CM_WeightedTarget
 			if(m_rStateDict.ContainsKey(m_iCurrentStateName)) 
 			{
 				StateWeightInfo rStateWeight = m_rStateDict[m_iCurrentStateName];
-				float fNewState =  rStateWeight.fStateWeight + m_rFloatInterpolator.CurrentValue;
-				return fNewState;
+				return rStateWeight.fStateWeight + m_rFloatInterpolator.CurrentValue;
 			}
 			else if(Debug.isDebugBuild)
 			{

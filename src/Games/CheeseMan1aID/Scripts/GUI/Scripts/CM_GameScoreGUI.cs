@@ -653,29 +653,29 @@ public class CM_GameScoreGUI : MonoBehaviour
 			if (CM_SceneData.m_WorldsLevelsData[iCurrentWorld][i].m_LevelType != LevelType.TYPE_INVISIBLE)
 				iRelativeLevel += 1;
 		}
-		String sAlreadyAnnouncedItem = String.Empty;
+		String sResultSummary = String.Empty;
 		String sStarDescription = "star";
 		if (m_iStarsCount > 1)
 			sStarDescription = "stars";
-		String sFiveDescription = ".";
+		String sEndPunctuation = ".";
 		if (m_iStarsCount > 2)
-			sFiveDescription = "!!";
+			sEndPunctuation = "!!";
 		else if (m_iStarsCount > 1)
-			sFiveDescription = "!";
+			sEndPunctuation = "!";
 		m_strSocialWorldLevel = "world " + (iCurrentWorld + 1) + " level " + iRelativeLevel;
-		sAlreadyAnnouncedItem = m_strSocialWorldLevel + " with " + m_iStarsCount + " " + sStarDescription;
+		sResultSummary = m_strSocialWorldLevel + " with " + m_iStarsCount + " " + sStarDescription;
 		if (m_bHasCup)
 		{
-			sAlreadyAnnouncedItem += " and time bonus";
-			sFiveDescription += "!";
+			sResultSummary += " and time bonus";
+			sEndPunctuation += "!";
 		}
-		sAlreadyAnnouncedItem += sFiveDescription;
+		sResultSummary += sEndPunctuation;
 		m_strSocialDefaultDescription = "Score: " + m_fSocialPoints + " - Time: " + String.Format("{0:00.00}", CM_AppDataManager.Instance().GetCurrentLevelTime());
-		m_strSocialDefaultTitle = "FROM CHEESE playthorugh of " + sAlreadyAnnouncedItem;
+		m_strSocialDefaultTitle = "FROM CHEESE playthorugh of " + sResultSummary;
 				
 		if (CM_FacebookPlugin.Instance() != null && m_bScoreImproved && (iRelativeLevel % 5) == 0)
 		{
-			String sPostTitle = "I just finished " + sAlreadyAnnouncedItem;
+			String sPostTitle = "I just finished " + sResultSummary;
 			CM_FacebookPlugin.Instance().PublishLevelScoreAndTime(sPostTitle, m_strSocialDefaultDescription);
 		}
 	}

@@ -495,7 +495,7 @@ public class CM_SmellParticle
     // supportabile ma va ad aggiungere un paio di controlli.
     private void UpdateInterpolations()
     {
-        float fCantorPairDistance = 0.0f;
+        float fDistanceFromOrigin = 0.0f;
 
         // Eseguo il posizionamento del particle sullo smell point corrente e del
         // suo successivo.
@@ -518,7 +518,7 @@ public class CM_SmellParticle
             {
                 m_PositionInterpolator.Update(Time.time);
                 m_rSpriteContainer.transform.position = m_PositionInterpolator.CurrentValue;
-                fCantorPairDistance = m_fCurrentDistanceFromOrigin + 
+                fDistanceFromOrigin = m_fCurrentDistanceFromOrigin + 
                     Vector3.Distance(m_vPointToReach, m_rSpriteContainer.transform.position);
             }
         }
@@ -580,7 +580,7 @@ public class CM_SmellParticle
         }
         else if( m_rScaleFloatingInterpolator != null )
         {
-            m_rScaleFloatingInterpolator.Update( fCantorPairDistance, false );
+            m_rScaleFloatingInterpolator.Update( fDistanceFromOrigin, false );
             fScaleValue += m_rScaleFloatingInterpolator.CurrentValue;
         }
 
