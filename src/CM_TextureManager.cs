@@ -104,8 +104,8 @@ public class CM_TextureManager
 		
 		if ( !m_dictTextures.TryGetValue ( strFileName, out tTexture ) )
 		{
-			Texture zTexture = ( Texture ) Resources.Load ( strFileName, typeof ( Texture ) ) as Texture;
-			TextAsset textAsset = ( TextAsset )Resources.Load ( strFileName, typeof ( TextAsset ) ) as TextAsset;
+			Texture zTexture = ( Texture ) Resources.Load ( strFileName, typeof ( Texture ) );
+			TextAsset textAsset = ( TextAsset )Resources.Load ( strFileName, typeof ( TextAsset ) );
 			
 			if ( zTexture != null && textAsset != null )
 			{

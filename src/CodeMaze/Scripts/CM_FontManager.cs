@@ -132,9 +132,9 @@ public class CM_FontManager
 			// Prendo la differenza in base allo screen orientation
 			if (CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT)
 			{
-				fDiff = Mathf.Abs((float)CM_Utils.ScreenHeight - info.Value.y);
+				fDiff = Mathf.Abs(CM_Utils.ScreenHeight - info.Value.y);
 			}else{
-				fDiff = Mathf.Abs((float)CM_Utils.ScreenWidth - info.Value.y);
+				fDiff = Mathf.Abs(CM_Utils.ScreenWidth - info.Value.y);
 			}
 			
 			// Check platform string

@@ -129,7 +129,7 @@ public partial class CM_CameraManager : CM_LevelObject
 			Camera rCamera = null;
 			
 			rCamera = GameObject.Find(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_OBJECT_LEVEL_INTROCAMERA]).
-					GetComponent<Camera>() as Camera;
+					GetComponent<Camera>();
 			
 			if ( rCamera != null ) {
 				m_rIntroCamera = new CM_BaseCamera(rCamera, CM_BaseCamera.CameraName.CAM_INTRO, m_rGameLevel);

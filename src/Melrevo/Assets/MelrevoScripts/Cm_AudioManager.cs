@@ -298,7 +298,7 @@ public class CM_AudioManager
 						
 		// Inizializzo i dati.
 		for (CM_Utils.SFXId eSFXId = CM_Utils.SFXId.SFX_LEVEL_BEGIN; eSFXId < CM_Utils.SFXId.SOUNDID_COUNT;
-				eSFXId = (CM_Utils.SFXId) eSFXId + 1) {
+				eSFXId = eSFXId + 1) {
 				
 				
 			string strFilePath = CM_Utils.m_sdictSoundNames[eSFXId];
