@@ -293,8 +293,7 @@ public class CM_AudioManager
 	/// </summary>
 	private CM_AudioManager()
 	{
-		bool bAudioEnabled = CM_AppDataManager.Instance().SoundStatus_OnFile;
-		AudioEnabled = bAudioEnabled;
+		AudioEnabled = CM_AppDataManager.Instance().SoundStatus_OnFile;
 						
 		// Inizializzo i dati.
 		for (CM_Utils.SFXId eSFXId = CM_Utils.SFXId.SFX_LEVEL_BEGIN; eSFXId < CM_Utils.SFXId.SOUNDID_COUNT;

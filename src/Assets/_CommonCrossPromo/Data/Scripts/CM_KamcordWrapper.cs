@@ -35,9 +35,7 @@ public class CM_KamcordWrapper
 	
 	public static bool IsRecording()
 	{
-		bool bIsRecording = false;
-		bIsRecording = Kamcord.IsRecording();
-		return(bIsRecording);
+		return(Kamcord.IsRecording());
 	}
 	
 	//----------------------------------------
