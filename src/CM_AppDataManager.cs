@@ -137,7 +137,7 @@ public class CM_AppDataManager
 	{
 		get
 		{
-			int iChosenCamera = 3;
+			int iChosenCamera = (int)CM_CameraManager.States.STATE_TV_CAMERA;
 			if(PlayerPrefs.HasKey(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_FILE_CHOSENCAMERA]))
 			{
 				iChosenCamera = PlayerPrefs.GetInt(CM_Utils.m_sdictLabels[CM_Utils.StringLabel.LABEL_FILE_CHOSENCAMERA]);

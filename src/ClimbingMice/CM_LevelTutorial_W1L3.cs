@@ -244,7 +244,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
         
         /* HUD segments available in each state */
         
-        m_mHUDComponentsStatus = new CM_GUIComponent.States[(int)States.STATE_COUNT, 10]
+        m_mHUDComponentsStatus = new CM_GUIComponent.States[(int)States.STATE_COUNT, (int)CM_LevelHUD.NameComponents.NAME_COUNT]
         {
             /* STATE_INTRO */               {CM_GUIComponent.States.STATE_ON,           CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON                 },
             /* STATE_DRAW_LINE */           {CM_GUIComponent.States.STATE_DISABLED,         CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,             CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_ON,                CM_GUIComponent.States.STATE_DISABLED               },
@@ -377,7 +377,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
     {
         /* Check if game level should change state */
         
-        if (NextState != -1)
+        if (NextState != (int)States.STATE_NONE)
         {
             base.ChangeState();
             
@@ -410,7 +410,7 @@ public class CM_LevelTutorial_W1L3 : CM_BaseLevelTutorial
                 default:
                     break;
             }
-            NextState = -1;
+            NextState = (int)States.STATE_NONE;
         }
     }
     

@@ -416,7 +416,7 @@ public class CM_Level : CM_LevelObject {
                     MessageHandler.SendMessage(null, new CM_BaseMessage(MessageID.MSGID_ACHIEV_PUZZLE_SOLVER, MessageHandler));
                 }
 
-                if (eLevelName == LevelName.world_0_gatto_con_ratto_dispari && rAppData.GetLevelEarnedStars(iWorld, iLevel, false) == 3) {
+                if (eLevelName == LevelName.world_0_gatto_con_ratto_dispari && rAppData.GetLevelEarnedStars(iWorld, iLevel, false) == CM_AppDataManager.m_iStarsPerLevel) {
                     MessageHandler.SendMessage(null, new CM_BaseMessage(MessageID.MSGID_ACHIEV_3_STAR_HERO, MessageHandler));
                 }
 
@@ -460,7 +460,7 @@ public class CM_Level : CM_LevelObject {
                     MessageHandler.SendMessage(null, new CM_BaseMessage(MessageID.MSGID_ACHIEV_FIRST_AMONG, MessageHandler));
                 }
 
-                if (eLevelName == LevelName.world_1_due_ratti_maze && rAppData.GetLevelEarnedStars(iWorld, iLevel, false) == 3) {
+                if (eLevelName == LevelName.world_1_due_ratti_maze && rAppData.GetLevelEarnedStars(iWorld, iLevel, false) == CM_AppDataManager.m_iStarsPerLevel) {
                     MessageHandler.SendMessage(null, new CM_BaseMessage(MessageID.MSGID_ACHIEV_MAZE_KING, MessageHandler));
                 }
 

@@ -50,20 +50,20 @@ public class CM_MainPage : CM_Page
 
 	public CM_MainPage ( CM_MessageHandler managerMessageHandler ) : base( MenuPages.MENUPAGE_MAIN, 0, managerMessageHandler )
 	{
-		m_vPageButtons.Add( new CM_GUIButton( 0, CM_GUIButton.Type.TYPE_ONRELEASE, 37, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_PLAY, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_PLAY, CM_Utils.TextureId.TEXTUREID_MAIN_PLAY, CM_InputManager.GPButtonName.GB_NONE ) );
-		m_vPageButtons.Add( new CM_GUIButton( 1, CM_GUIButton.Type.TYPE_ONRELEASE, 38, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_AUDIO, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_AUDIO, CM_Utils.TextureId.TEXTUREID_MAIN_ENABLEAUDIO, CM_InputManager.GPButtonName.GB_NONE ) );
-		m_vPageButtons.Add( new CM_GUIButton( 2, CM_GUIButton.Type.TYPE_ONRELEASE, 38, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_AUDIO, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_AUDIO, CM_Utils.TextureId.TEXTUREID_MAIN_DISABLEAUDIO, CM_InputManager.GPButtonName.GB_NONE ) );
-		m_vPageButtons.Add( new CM_GUIButton( 3, CM_GUIButton.Type.TYPE_ONRELEASE, 39, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_CREDITS, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_CREDITS, CM_Utils.TextureId.TEXTUREID_MAIN_CREDITS, CM_InputManager.GPButtonName.GB_NONE ) );
+		m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_PLAY, CM_GUIButton.Type.TYPE_ONRELEASE, 37, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_PLAY, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_PLAY, CM_Utils.TextureId.TEXTUREID_MAIN_PLAY, CM_InputManager.GPButtonName.GB_NONE ) );
+		m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_ENABLEAUDIO, CM_GUIButton.Type.TYPE_ONRELEASE, 38, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_AUDIO, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_AUDIO, CM_Utils.TextureId.TEXTUREID_MAIN_ENABLEAUDIO, CM_InputManager.GPButtonName.GB_NONE ) );
+		m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_DISABLEAUDIO, CM_GUIButton.Type.TYPE_ONRELEASE, 38, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_AUDIO, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_AUDIO, CM_Utils.TextureId.TEXTUREID_MAIN_DISABLEAUDIO, CM_InputManager.GPButtonName.GB_NONE ) );
+		m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_CREDITS, CM_GUIButton.Type.TYPE_ONRELEASE, 39, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_CREDITS, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_CREDITS, CM_Utils.TextureId.TEXTUREID_MAIN_CREDITS, CM_InputManager.GPButtonName.GB_NONE ) );
 
 		m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_WEBSITE, CM_GUIButton.Type.TYPE_ONPRESS, -1, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_WEBSITE, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_GAMECENTER, CM_Utils.TextureId.TEXTUREID_MAIN_WEBSITE, CM_InputManager.GPButtonName.GB_NONE ) );
 		if ( CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT )
 		{
-			m_vPageButtons.Add( new CM_GUIButton( 8, CM_GUIButton.Type.TYPE_ONRELEASE, 40, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_QUIT, CM_GUILayouts.GUITriggerNames.TRIGGER_QUIT, CM_Utils.TextureId.TEXTUREID_QUIT, CM_InputManager.GPButtonName.GB_NONE ) );
+			m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_EXIT, CM_GUIButton.Type.TYPE_ONRELEASE, 40, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_QUIT, CM_GUILayouts.GUITriggerNames.TRIGGER_QUIT, CM_Utils.TextureId.TEXTUREID_QUIT, CM_InputManager.GPButtonName.GB_NONE ) );
 		}
 		
 		if ( CM_GameConfig.Instance().UseGameCenterPlugin || CM_GameCirclePlugin.Instance() != null )
 		{
-			m_vPageButtons.Add( new CM_GUIButton( 4, CM_GUIButton.Type.TYPE_ONPRESS, -1, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_GAMECENTER, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_GAMECENTER, CM_Utils.TextureId.TEXTUREID_MAIN_GAMECENTER, CM_InputManager.GPButtonName.GB_NONE ) );
+			m_vPageButtons.Add( new CM_GUIButton( (int)MenuButtonsName.NAME_GAMECENTER, CM_GUIButton.Type.TYPE_ONPRESS, -1, CM_Utils.SFXId.SFX_HUD_BUTTON_PRESSED, CM_GUILayouts.GUIComponentNames.NAME_MAINMENU_GAMECENTER, CM_GUILayouts.GUITriggerNames.TRIGGER_MAINMENU_GAMECENTER, CM_Utils.TextureId.TEXTUREID_MAIN_GAMECENTER, CM_InputManager.GPButtonName.GB_NONE ) );
 		}
 		
 		if ( CM_Utils.GetAspectRatioSize() == CM_Utils.AspectRatioSize.SIZE_LARGE && CM_Utils.DeviceOrientationType == CM_Utils.DeviceOrientation.ORIENTATION_PORTRAIT )
