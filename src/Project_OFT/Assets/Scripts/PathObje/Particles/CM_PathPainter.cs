@@ -91,18 +91,6 @@ public class CM_PathPainter : CM_LevelObject
 
         // Inizializzo l'interpolatore per lo shift dello scale dei particles.
         m_FloatingScaleInterpolator = new CM_DoubleSinInterpolator();
-
-        m_FloatingScaleInterpolator.SetInterpolationValues(
-            m_fMaxShiftScale,
-            m_fAmplitudeScaleA,
-            m_fAmplitudeScaleB,
-            m_fPeriodScaleA,
-            m_fPeriodScaleB,
-            m_fPhaseScaleA,
-            m_fPhaseScaleB,
-            m_fPhaseSpeedScaleA,
-            m_fPhaseSpeedScaleB,
-            false);
     }
 
     public override void Start()
